@@ -1,0 +1,32 @@
+namespace Snmp
+{
+  using System;
+  using System.Runtime.CompilerServices;
+  using System.Net.Sockets;
+  using System.Numerics;
+  using Newtonsoft.Json;
+  using Microsoft.FSharp.Core;
+  using Microsoft.FSharp.Collections;
+  using Microsoft.FSharp.Control;
+  using Microsoft.FSharp.Text;
+  using Microsoft.FSharp.Text.StructuredFormat;
+  using Snmp;
+
+  public static partial class Api
+  {
+    [Serializable]
+    internal class CompletedUnit : FSharpFunc<Unit,FSharpAsync<Unit>>
+    {
+      internal CompletedUnit()
+        : base()
+      {
+      }
+
+      public override FSharpAsync<Unit> Invoke(Unit unitVar)
+      {
+        // Completes at once with unit, and null is the unit value.
+        return ExtraTopLevelOperators.DefaultAsyncBuilder.Return<Unit>(null);
+      }
+    }
+  }
+}
