@@ -9,7 +9,6 @@ namespace Snmp
   using Microsoft.FSharp.Collections;
   using Microsoft.FSharp.Control;
   using Microsoft.FSharp.Text;
-  using Microsoft.FSharp.Text.StructuredFormat;
   using Snmp;
 
   public static partial class Api
