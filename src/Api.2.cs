@@ -138,12 +138,12 @@ return FSharpOption<SnmpMonitorStruct>.Some(c);
 internal static FSharpOption<SnmpMonitorStruct> applyV3Settings(SnmpDeviceStruct device,Tuple<ValidatedRequest,FSharpOption<SnmpPacket>,FSharpOption<Evaluation.EvaluationResult>> i,Request matchValue,Unit unitVar){
 var a = (Request.V3Request)matchValue;
 var b = a.item;
-var c = b.contextValue;
+var c = b.ContextValue;
 {if(c != null){
 var d = c;
 device.Context = d.Value;
 }}
-var e = b.securityValue;
+var e = b.SecurityValue;
 // Each security level fills only the fields it carries: Username sets the user; Authorization adds
 // the password and auth protocol; Privacy adds the encryption key and cipher.
 if(e is V3SecurityData.Username){
@@ -201,7 +201,7 @@ device.V3EncryptionKey = n.item;
 }}
 }}
 }
-return createMonitorStruct(b.monitorDataValue,i.Item2,i.Item3);
+return buildMonitorStruct(b.MonitorDataValue,i.Item2,i.Item3,null);
 }
 /// <summary>
 /// Groups the results by the key from IdentityKeySelector, reshapes each group, maps it to an

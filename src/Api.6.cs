@@ -44,6 +44,11 @@ namespace Snmp
 		{
 			public UdpClient @this;
 			public IPEndPoint fromEndPoint;
+			internal UdpReceiveDelayClosure(UdpClient @this, IPEndPoint fromEndPoint)
+			{
+				this.@this = @this;
+				this.fromEndPoint = fromEndPoint;
+			}
 			public override FSharpAsync<Tuple<byte[], IPEndPoint>> Invoke(Unit unitVar)
 			{
 				// A new ref is made on each Invoke, so every receive gets its own sender slot and
@@ -484,6 +489,10 @@ namespace Snmp
 			{
 				this.apiCallFilter = apiCallFilter;
 			}
+			public override Api.ValidatedRequest Invoke(Api.Request r)
+			{
+				return Api.Validate(apiCallFilter).Invoke(r);
+			}
 		}
 		[Serializable]
 		internal class MapRequestList : FSharpFunc<FSharpList<Api.Request>, FSharpList<Api.ValidatedRequest>>
@@ -493,6 +502,10 @@ namespace Snmp
 			internal MapRequestList(FSharpFunc<Api.Request, Api.ValidatedRequest> mapping)
 			{
 				this.mapping = mapping;
+			}
+			public override FSharpList<Api.ValidatedRequest> Invoke(FSharpList<Api.Request> list)
+			{
+				return ListModule.Map<Api.Request, Api.ValidatedRequest>(mapping, list);
 			}
 		}
 		/// <summary>

@@ -33,6 +33,14 @@ namespace Snmp
   this.Steps = steps;
 }
 
+      /// <summary>
+      /// Runs the steps one after another, AsyncChain being the body of each.
+      /// </summary>
+      public override FSharpAsync<Unit> Invoke(Unit unitVar)
+    {
+      return ExtraTopLevelOperators.DefaultAsyncBuilder.For<FSharpAsync<Unit>>(Steps, new Api.AsyncChain());
+    }
+
     }
     [Serializable]
     internal class SecondOfPair : FSharpFunc<Tuple<int, FSharpAsync<Unit>>, FSharpAsync<Unit>>

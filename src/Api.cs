@@ -98,6 +98,16 @@ namespace Snmp
             }
         }
 
+        /// <summary>
+        /// Identifies the request of a device by its place in the document and carries the device's
+        /// settings; the id is 0 until AssignID numbers the requests.
+        /// </summary>
+        /// <returns>Identity info of a device's requests.</returns>
+        public static IdInfo createIdInfo(int groupIndex, int deviceIndex, SnmpGroupStruct group, SnmpDeviceStruct device)
+        {
+            return new IdInfo(0, groupIndex, deviceIndex, group.Name, device.Description, device.Enabled, device.IpAddress, device.SnmpVersion, stringOption(device.PlatformDeviceUid), stringOption(device.PlatformMonitorUid), device.SendsEmail, device.CreatesTicket, device.Severity);
+        }
+
         public static FSharpFunc<string, FSharpList<Request>> Deserialize
         {
             get
@@ -115,15 +125,15 @@ namespace Snmp
         {
             if (_arg1.IsV2Request)
             {
-                return ((Request.V2Request)_arg1).item.Identity;
+                return ((Request.V2Request)_arg1).item.IdInfoValue;
             }
             else if (_arg1.IsV3Request)
             {
-                return ((Request.V3Request)_arg1).item.Identity;
+                return ((Request.V3Request)_arg1).item.IdInfoValue;
             }
             else
             {
-                return ((Request.V1Request)_arg1).item.Identity;
+                return ((Request.V1Request)_arg1).item.IdInfoValue;
             }
         }
 
@@ -136,16 +146,24 @@ namespace Snmp
         {
             if (_arg1.IsV2Request)
             {
-                return ((Request.V2Request)_arg1).item.Data;
+                return ((Request.V2Request)_arg1).item.MonitorDataValue;
             }
             else if (_arg1.IsV3Request)
             {
-                return ((Request.V3Request)_arg1).item.Data;
+                return ((Request.V3Request)_arg1).item.MonitorDataValue;
             }
             else
             {
-                return ((Request.V1Request)_arg1).item.Data;
+                return ((Request.V1Request)_arg1).item.MonitorDataValue;
             }
+        }
+
+        /// <summary>
+        /// The request data of a request known to have it (a Good request with a monitor).
+        /// </summary>
+        public static MonitorData GetGoodRequestData(Request r)
+        {
+            return GetRequestData(r).Value;
         }
 
         /// <summary>
@@ -254,13 +272,56 @@ namespace Snmp
             if (r.IsV3Request)
             {
                 V3RequestData v3RequestData = ((Request.V3Request)r).item;
-                if (v3RequestData.SecurityData.IsUnknown)
+                if (v3RequestData.SecurityValue.IsUnknown)
                 {
                     return ValidatedRequest.NewBad(r);
                 }
                 else
                 {
                     return ValidatedRequest.NewGood(r);
+                }
+            }
+            else
+            {
+                return ValidatedRequest.NewGood(r);
+            }
+        }
+
+        /// <summary>
+        /// Determines if the device of a request is enabled.
+        /// </summary>
+        /// <returns>Good if the device is enabled, Bad otherwise.</returns>
+        /// <param name="r">Request to validate.</param>
+        public static ValidatedRequest ValidateEnabled(Request r)
+        {
+            if (GetRequestIdentity(r).deviceEnabledValue)
+            {
+                return ValidatedRequest.NewGood(r);
+            }
+            else
+            {
+                return ValidatedRequest.NewBad(r);
+            }
+        }
+
+        /// <summary>
+        /// Determines if a request passes the filter of the api call.
+        /// </summary>
+        /// <returns>Good for every request under AllDevices, and under PlatformDeviceUID for the requests of that device only.</returns>
+        /// <param name="apiCallFilter">The filter of the api call.</param>
+        /// <param name="r">Request to validate.</param>
+        public static ValidatedRequest ValidatePlatformDeviceUID(ApiCallFilter apiCallFilter, Request r)
+        {
+            if (apiCallFilter.IsPlatformDeviceUID)
+            {
+                FSharpOption<string> uid = GetRequestIdentity(r).platformDeviceUidValue;
+                if (uid != null && string.Equals(uid.Value, ((ApiCallFilter.PlatformDeviceUID)apiCallFilter).item))
+                {
+                    return ValidatedRequest.NewGood(r);
+                }
+                else
+                {
+                    return ValidatedRequest.NewBad(r);
                 }
             }
             else
@@ -292,6 +353,16 @@ namespace Snmp
             // Stages are chained so that each one receives the previous result. The api call
             // filter runs last, so it only sees requests that passed the earlier checks.
             return new ValidationPipeline(switched, filterBind);
+        }
+
+        /// <summary>
+        /// Validates a whole list of requests.
+        /// </summary>
+        /// <returns>A function from requests to validated requests, in the same order.</returns>
+        /// <param name="apiCallFilter">Determines if a request is ok to send.</param>
+        public static FSharpFunc<FSharpList<Request>, FSharpList<ValidatedRequest>> ValidateRequests(ApiCallFilter apiCallFilter)
+        {
+            return new MapRequestList(new PlatformFilterMapping(apiCallFilter));
         }
 
         public static bool IsV3Request(Request _arg1)
@@ -463,6 +534,22 @@ namespace Snmp
         }
 
         /// <summary>
+        /// Creates an SNMPv1 packet for a request, with the request's community.
+        /// </summary>
+        public static SnmpV1Packet createV1Packet(V1RequestData v1RequestData)
+        {
+            return new SnmpV1Packet(v1RequestData.CommunityValue == null ? null : v1RequestData.CommunityValue.Value);
+        }
+
+        /// <summary>
+        /// Creates an SNMPv2c packet for a request, with the request's community.
+        /// </summary>
+        public static SnmpV2Packet createV2Packet(V2RequestData v2RequestData)
+        {
+            return new SnmpV2Packet(v2RequestData.CommunityValue == null ? null : v2RequestData.CommunityValue.Value);
+        }
+
+        /// <summary>
         /// Creates an SNMPv3 packet for a request.
         /// </summary>
         /// <returns>A valid SNMPv3 packet for a request.</returns>
@@ -470,7 +557,7 @@ namespace Snmp
         public static SnmpV3Packet createV3Packet(V3RequestData v3RequestData)
         {
             SnmpV3Packet v3Packet = new SnmpV3Packet();
-            V3SecurityData securityData = v3RequestData.SecurityData;
+            V3SecurityData securityData = v3RequestData.SecurityValue;
             // If the security data matches none of these branches (Unknown), the packet is
             // returned without any security level set.
             if (securityData.IsUsername)
@@ -528,11 +615,11 @@ namespace Snmp
                 {
                     V3RequestData v3request = ((Request.V3Request)request).item;
                     SnmpV3Packet v3Packet = createV3Packet(v3request);
-                    // EngineInfo.Value assumes discovery has already filled in the engine info for
+                    // AgentEngineValue.Value assumes discovery has already filled in the engine info for
                     // this request. If it is None, this throws outside the try block.
-                    v3Packet.SetEngineTime(v3request.EngineInfo.Value.EngineBoots, v3request.EngineInfo.Value.EngineTime);
-                    v3Packet.MaxMessageSize = v3request.EngineInfo.Value.MaxMessageSize;
-                    v3Packet.USM.EngineId.Set(v3request.EngineInfo.Value.EngineId.ToArray());
+                    v3Packet.SetEngineTime(v3request.AgentEngineValue.Value.engineBootsValue, v3request.AgentEngineValue.Value.engineTimeValue);
+                    v3Packet.MaxMessageSize = v3request.AgentEngineValue.Value.engineSizeValue;
+                    v3Packet.USM.EngineId.Set(v3request.AgentEngineValue.Value.engineIdValue.ToArray());
                     // The context engine id is copied from the USM engine id that was just set, so
                     // these two assignments have to stay in this order.
                     v3Packet.ScopedPdu.ContextEngineId.Set(v3Packet.USM.EngineId.ToArray());
@@ -577,7 +664,7 @@ namespace Snmp
         public static FSharpAsync<FSharpList<ValidatedRequest>> DiscoverV3(FSharpList<ValidatedRequest> validatedRequests)
         {
             // Runs v3 discovery so that requests carry the engine info that MatchResponse later
-            // reads through EngineInfo.Value.
+            // reads through AgentEngineValue.Value.
             return Microsoft.FSharp.Core.ExtraTopLevelOperators.DefaultAsyncBuilder.Delay<FSharpList<ValidatedRequest>>(new DiscoverV3Closure(validatedRequests));
         }
 

@@ -15,6 +15,12 @@ namespace Snmp
   {
     internal partial class DeviceGroupMapper : FSharpFunc<Tuple<int, IEnumerable<Tuple<int, IEnumerable<Tuple<ValidatedRequest, FSharpOption<SnmpPacket>, FSharpOption<Evaluation.EvaluationResult>>>>>>, SnmpGroupStruct> {
       
+      public FSharpFunc<IEnumerable<SnmpMonitorStruct>, List<SnmpMonitorStruct>> toCSharpList;
+
+      internal DeviceGroupMapper(FSharpFunc<IEnumerable<SnmpMonitorStruct>, List<SnmpMonitorStruct>> toCSharpList) {
+          this.toCSharpList = toCSharpList;
+      }
+
       public override SnmpGroupStruct Invoke(Tuple<int, IEnumerable<Tuple<int, IEnumerable<Tuple<ValidatedRequest, FSharpOption<SnmpPacket>, FSharpOption<Evaluation.EvaluationResult>>>>>> k) {
           var group = new SnmpGroupStruct();
           var deviceRequests = k.Item2;
@@ -28,13 +34,104 @@ namespace Snmp
       }
     }
     
+    /// <summary>
+    /// Turns the monitors of a device into the list that the document holds.
+    /// </summary>
+    [global::System.Serializable]
+    internal class ListConverter : FSharpFunc<IEnumerable<SnmpMonitorStruct>, List<SnmpMonitorStruct>> {
+
+      public override List<SnmpMonitorStruct> Invoke(IEnumerable<SnmpMonitorStruct> monitors) {
+          return new List<SnmpMonitorStruct>(monitors);
+      }
+    }
+
+    /// <summary>
+    /// Builds the document entry of one device from the results of its requests.
+    /// </summary>
+    internal class DeviceStructMapper : FSharpFunc<Tuple<int, IEnumerable<Tuple<ValidatedRequest, FSharpOption<SnmpPacket>, FSharpOption<Evaluation.EvaluationResult>>>>, SnmpDeviceStruct> {
+      public FSharpFunc<IEnumerable<SnmpMonitorStruct>, List<SnmpMonitorStruct>> toCSharpList;
+      public SnmpGroupStruct group;
+
+      internal DeviceStructMapper(FSharpFunc<IEnumerable<SnmpMonitorStruct>, List<SnmpMonitorStruct>> toCSharpList, SnmpGroupStruct group) {
+          this.toCSharpList = toCSharpList;
+          this.group = group;
+      }
+
+      public override SnmpDeviceStruct Invoke(Tuple<int, IEnumerable<Tuple<ValidatedRequest, FSharpOption<SnmpPacket>, FSharpOption<Evaluation.EvaluationResult>>>> k) {
+          var results = Microsoft.FSharp.Collections.SeqModule.ToList<Tuple<ValidatedRequest, FSharpOption<SnmpPacket>, FSharpOption<Evaluation.EvaluationResult>>>(k.Item2);
+          // Every request of a device carries the same device fields.
+          var identity = Snmp.Api.GetRequestIdentity(Snmp.Api.GetRequest(results.Head.Item1));
+          var device = new SnmpDeviceStruct();
+          device.Description = identity.deviceDescValue;
+          device.Enabled = identity.deviceEnabledValue;
+          device.IpAddress = identity.ipValue;
+          device.SnmpVersion = identity.versionValue;
+          device.PlatformDeviceUid = identity.platformDeviceUidValue == null ? null : identity.platformDeviceUidValue.Value;
+          device.PlatformMonitorUid = identity.platformMonitorUidValue == null ? null : identity.platformMonitorUidValue.Value;
+          device.SendsEmail = identity.sendsEmailValue;
+          device.CreatesTicket = identity.createsTicketValue;
+          device.Severity = identity.severityValue;
+          group.Name = identity.groupNameValue;
+          var monitors = Microsoft.FSharp.Collections.SeqModule.Choose<Tuple<ValidatedRequest, FSharpOption<SnmpPacket>, FSharpOption<Evaluation.EvaluationResult>>, SnmpMonitorStruct>(new Snmp.Api.MonitorStructBuilder(device), results);
+          device.Monitors = this.toCSharpList.Invoke(Microsoft.FSharp.Collections.SeqModule.ToList<SnmpMonitorStruct>(monitors));
+          return device;
+      }
+    }
+
+    /// <summary>
+    /// The monitor entry of one result, with the request's community or v3 settings copied to the
+    /// device. A request without monitor data gives no entry.
+    /// </summary>
+    internal class MonitorStructBuilder : FSharpFunc<Tuple<ValidatedRequest, FSharpOption<SnmpPacket>, FSharpOption<Evaluation.EvaluationResult>>, FSharpOption<SnmpMonitorStruct>> {
+      public SnmpDeviceStruct device;
+
+      internal MonitorStructBuilder(SnmpDeviceStruct device) {
+          this.device = device;
+      }
+
+      public override FSharpOption<SnmpMonitorStruct> Invoke(Tuple<ValidatedRequest, FSharpOption<SnmpPacket>, FSharpOption<Evaluation.EvaluationResult>> i) {
+          var request = Snmp.Api.GetRequest(i.Item1);
+          var data = Snmp.Api.GetRequestData(request);
+          if (data == null) {
+              return null;
+          }
+          if (request.IsV3Request) {
+              return Snmp.Api.applyV3Settings(device, i, request, null);
+          }
+          var community = request.IsV2Request ? ((Request.V2Request)request).item.CommunityValue : ((Request.V1Request)request).item.CommunityValue;
+          if (community != null) {
+              device.Community = community.Value;
+          }
+          return Snmp.Api.buildMonitorStruct(data, i.Item2, i.Item3, null);
+      }
+    }
+
+    /// <summary>
+    /// Evaluates a reading when its request is Good, its rule is to be evaluated and a reply came;
+    /// every other result is passed on without an evaluation.
+    /// </summary>
+    [global::System.Serializable]
+    internal class EvaluateResultClosure : FSharpFunc<Tuple<ValidatedRequest, FSharpOption<SnmpPacket>>, Tuple<ValidatedRequest, FSharpOption<SnmpPacket>, FSharpOption<Evaluation.EvaluationResult>>> {
+
+      public override Tuple<ValidatedRequest, FSharpOption<SnmpPacket>, FSharpOption<Evaluation.EvaluationResult>> Invoke(Tuple<ValidatedRequest, FSharpOption<SnmpPacket>> i) {
+          if (i.Item1.IsGood && i.Item2 != null) {
+              var request = Snmp.Api.GetRequest(i.Item1);
+              var data = Snmp.Api.GetRequestData(request);
+              if (data != null && data.Value.ruleEnabledValue) {
+                  return Snmp.Api.evaluateResult(i, request, i.Item2.Value, null);
+              }
+          }
+          return new Tuple<ValidatedRequest, FSharpOption<SnmpPacket>, FSharpOption<Evaluation.EvaluationResult>>(i.Item1, i.Item2, null);
+      }
+    }
+
     [global::System.Serializable]
     internal class GroupKeySelector : FSharpFunc<Tuple<Snmp.Api.ValidatedRequest, Microsoft.FSharp.Core.FSharpOption<SnmpSharpNet.SnmpPacket>, Microsoft.FSharp.Core.FSharpOption<Snmp.Evaluation.EvaluationResult>>, int> {
       
       public override int Invoke(Tuple<ValidatedRequest, FSharpOption<SnmpPacket>, FSharpOption<Evaluation.EvaluationResult>> s) {
           // The key is the device id, not the group id, so each bucket holds one device's
           // requests.
-          return s.Item1.GetRequestIndentity().deviceIdValue;
+          return Snmp.Api.GetRequestIdentity(Snmp.Api.GetRequest(s.Item1)).deviceIdValue;
       }
     }
     
@@ -55,7 +152,7 @@ namespace Snmp
       public override int Invoke(Tuple<ValidatedRequest, FSharpOption<SnmpPacket>, FSharpOption<Evaluation.EvaluationResult>> k) {
           var request = k.Item1;
           // The key is the group id. GroupKeySelector keys by device id instead.
-          return request.GetRequestIndentity().groupIdValue;
+          return Snmp.Api.GetRequestIdentity(Snmp.Api.GetRequest(request)).groupIdValue;
       }
     }
   }
