@@ -35,6 +35,19 @@ namespace Snmp.Tests
         }
 
         [Fact]
+        public void Test_applies_each_operator_to_numbers_and_text()
+        {
+            bool T(string rule, SnmpValue value) => Evaluation.test(Evaluation.parse(rule).Value.Item1, Evaluation.parse(rule).Value.Item2, value);
+            SnmpValue number = SnmpValue.NewFloat(1934), text = SnmpValue.NewString("eth0 up");
+            Assert.Equal(new[] { true, false, true, false, true, true, false }, new[] { ">90", "<90", "=1934", "<>1934", ">=1934", "<=1934", "<=1933" }.Select(r => T(r, number)));
+            Assert.Equal(new[] { true, true, true, false }, new[] { "starts(19)", "ends(34)", "contains(93)", "contains(5)" }.Select(r => T(r, number)));
+            Assert.Equal(new[] { true, false, true, true, false }, new[] { "starts(eth)", "ends(eth)", "contains(0)", "<>eth0", "=eth0" }.Select(r => T(r, text)));
+            var rule = Evaluation.parse(">3000000000").Value;
+            Assert.True(Evaluation.testUInt(rule.Item1, rule.Item2, 4000000000u));
+            Assert.True(Evaluation.testULong(rule.Item1, rule.Item2, ulong.MaxValue));
+        }
+
+        [Fact]
         public void Evaluates_polled_readings_by_their_rules()
         {
             var evaluated = Api.evaluateResults(agent.Results);
