@@ -167,7 +167,8 @@ namespace Snmp
         {
             public override ValidatedRequest Invoke(Tuple<ValidatedRequest, FSharpOption<Tuple<int, V3AgentEngineData>>> i)
             {
-                if (i.Item2 != null && i.Item1.IsGood && GetRequest(i.Item1).IsV3Request)
+                // Only Good v3 requests were sent, so only they can have found an engine.
+                if (i.Item2 != null)
                 {
                     V3RequestData d = ((Request.V3Request)GetRequest(i.Item1)).item;
                     return ValidatedRequest.NewGood(Request.NewV3Request(new V3RequestData(d.IdInfoValue, d.MonitorDataValue, d.ContextValue, d.SecurityValue, FSharpOption<V3AgentEngineData>.Some(i.Item2.Value.Item2))));
