@@ -538,7 +538,7 @@ namespace Snmp
         /// </summary>
         public static SnmpV1Packet createV1Packet(V1RequestData v1RequestData)
         {
-            return new SnmpV1Packet(v1RequestData.CommunityValue == null ? null : v1RequestData.CommunityValue.Value);
+            return new SnmpV1Packet(OptionModule.ToObj(v1RequestData.CommunityValue));
         }
 
         /// <summary>
@@ -546,7 +546,7 @@ namespace Snmp
         /// </summary>
         public static SnmpV2Packet createV2Packet(V2RequestData v2RequestData)
         {
-            return new SnmpV2Packet(v2RequestData.CommunityValue == null ? null : v2RequestData.CommunityValue.Value);
+            return new SnmpV2Packet(OptionModule.ToObj(v2RequestData.CommunityValue));
         }
 
         /// <summary>

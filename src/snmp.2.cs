@@ -66,8 +66,8 @@ namespace Snmp
           device.Enabled = identity.deviceEnabledValue;
           device.IpAddress = identity.ipValue;
           device.SnmpVersion = identity.versionValue;
-          device.PlatformDeviceUid = identity.platformDeviceUidValue == null ? null : identity.platformDeviceUidValue.Value;
-          device.PlatformMonitorUid = identity.platformMonitorUidValue == null ? null : identity.platformMonitorUidValue.Value;
+          device.PlatformDeviceUid = OptionModule.ToObj(identity.platformDeviceUidValue);
+          device.PlatformMonitorUid = OptionModule.ToObj(identity.platformMonitorUidValue);
           device.SendsEmail = identity.sendsEmailValue;
           device.CreatesTicket = identity.createsTicketValue;
           device.Severity = identity.severityValue;
