@@ -159,6 +159,38 @@ namespace Snmp
     }
 
     }
+    /// <summary>
+    /// Keeps a decoded reply only while its request is still pending, so a late or repeated reply to
+    /// an answered request adds nothing.
+    /// </summary>
+    [Serializable]
+    internal class StillPending<T> : FSharpFunc<Tuple<int, T>, bool>
+    {
+      public FSharpMap<int, FSharpAsync<Unit>> Pending;
+      
+      internal StillPending(FSharpMap<int, FSharpAsync<Unit>> pending)
+{
+  this.Pending = pending;
+}
+      
+      public override bool Invoke(Tuple<int, T> i) {
+      return Pending.ContainsKey(i.Item1);
+    }
+
+    }
+    [Serializable]
+    internal class KeySelector<T> : FSharpFunc<Tuple<int, T>, int>
+    {
+      
+      internal KeySelector()
+{
+}
+      
+      public override int Invoke(Tuple<int, T> i) {
+      return i.Item1;
+    }
+
+    }
     [Serializable]
     internal class OptionPassThrough<T> : FSharpFunc<FSharpOption<Tuple<int, T>>, FSharpOption<Tuple<int, T>>>
     {
@@ -208,8 +240,9 @@ namespace Snmp
       // A request counts as answered when any decoded packet in this batch carries its id. Packets
       // the decoder rejects (None) answer nothing and add no value.
       FSharpMap<int, FSharpAsync<Unit>> remaining = MapModule.Filter<int, FSharpAsync<Unit>>(new Api.NotAnsweredKeys<T>(decoded), Pending);
-      // New values go in front of the earlier ones, so the result is not in request order.
-      FSharpList<T> received = Operators.op_Append<T>(ListModule.Map<Tuple<int, T>, T>(new Api.ValueSelector<T>(), ListModule.Choose<FSharpOption<Tuple<int, T>>, Tuple<int, T>>(new Api.OptionPassThrough<T>(), decoded)), Received);
+      // Only replies to still pending requests count, one per id, since each batch holds every
+      // packet so far. New values go in front of the earlier ones, so the result is not in request order.
+      FSharpList<T> received = Operators.op_Append<T>(ListModule.Map<Tuple<int, T>, T>(new Api.ValueSelector<T>(), ListModule.DistinctBy<Tuple<int, T>, int>(new Api.KeySelector<T>(), ListModule.Filter<Tuple<int, T>>(new Api.StillPending<T>(Pending), ListModule.Choose<FSharpOption<Tuple<int, T>>, Tuple<int, T>>(new Api.OptionPassThrough<T>(), decoded)))), Received);
       int remainingCount = remaining.Count;
       // Once every request is answered, finish early instead of waiting out the 5 s.
       if (remainingCount > 0)

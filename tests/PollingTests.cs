@@ -1,4 +1,8 @@
+using System;
 using System.Linq;
+using Microsoft.FSharp.Collections;
+using Microsoft.FSharp.Control;
+using Microsoft.FSharp.Core;
 using SnmpSharpNet;
 using Xunit;
 
@@ -43,6 +47,24 @@ namespace Snmp.Tests
                 Assert.All(agent.Results.Where(r => Api.GetRequestIdentity(Api.GetRequest(r.Item1)).deviceDesc == device), r => Assert.Null(r.Item2));
             }
             Assert.Equal(39, agent.Results.Length);
+
+            // Send itself: while the silent device keeps it resending, each answered request gives one reply.
+            FSharpList<Api.Request> v2c = ListModule.OfSeq(agent.Results.Select(r => Api.GetRequest(r.Item1)).Where(r => Api.GetRequestIdentity(r).deviceDesc is "v2c" or "no agent v2c"));
+            FSharpFunc<Api.Request, byte[]> encode = FSharpFunc<Api.Request, byte[]>.FromConverter(r =>
+            {
+                SnmpV2Packet packet = new SnmpV2Packet("public");
+                packet.Pdu.VbList.Add(Api.GetGoodRequestData(r).Oid);
+                packet.Pdu.RequestId = Api.GetRequestIdentity(r).Id;
+                return packet.encode();
+            });
+            FSharpFunc<byte[], FSharpOption<Tuple<int, SnmpPacket>>> decode = FSharpFunc<byte[], FSharpOption<Tuple<int, SnmpPacket>>>.FromConverter(bytes =>
+            {
+                SnmpV2Packet packet = new SnmpV2Packet(null);
+                packet.decode(bytes, bytes.Length);
+                return Tuple.Create(packet.Pdu.RequestId, (SnmpPacket)packet);
+            });
+            FSharpList<SnmpPacket> replies = FSharpAsync.RunSynchronously(Api.Send(v2c, encode, decode), null, null);
+            Assert.Equal(agent.Results.Where(r => Api.GetRequestIdentity(Api.GetRequest(r.Item1)).deviceDesc == "v2c").Select(r => r.Item2.Value.Pdu.RequestId).OrderBy(id => id), replies.Select(p => p.Pdu.RequestId).OrderBy(id => id));
         }
     }
 }
