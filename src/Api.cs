@@ -367,8 +367,7 @@ namespace Snmp
 
         public static bool IsV3Request(Request _arg1)
         {
-            // Anything that isn't v2 counts as true here, so v1 requests are also reported as v3.
-            return !_arg1.IsV2Request;
+            return _arg1.IsV3Request;
         }
 
         public static bool IsValid(ValidatedRequest _arg1)

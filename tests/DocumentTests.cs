@@ -28,6 +28,7 @@ namespace Snmp.Tests
             Api.V1RequestData v1 = ((Api.Request.V1Request)requests[1]).Item;
             Assert.Equal(("public", SysUpTime, "uptime"), (v1.community.Value, v1.monitorData.Value.Oid, v1.monitorData.Value.oidDescription));
             Assert.True(requests[2].IsV2Request);
+            Assert.Equal(new[] { false, false, false, true, true, true }, requests.Select(Api.IsV3Request));
             Assert.Null(Api.GetRequestData(requests[2]));
             Api.V3RequestData v3Data = ((Api.Request.V3Request)requests[5]).Item;
             Assert.Equal("ctx", v3Data.context.Value);
