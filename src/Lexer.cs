@@ -1,6 +1,7 @@
 namespace Snmp
 {
     using System;
+    using System.Globalization;
     using System.Runtime.CompilerServices;
     using Microsoft.FSharp.Core;
     using Microsoft.FSharp.Text.Lexing;
@@ -107,16 +108,15 @@ namespace Snmp
                     }
                 case 10:
                     {
-                        // double.Parse uses the current culture, so "1.5" can fail or read another
-                        // value under a comma-decimal culture; a failure throws, and parse turns
-                        // that into None.
-                        double n = double.Parse(LexBuffer<char>.LexemeString(lexbuf));
+                        // Rules write numbers with a decimal point whatever the current culture; a
+                        // failure throws, and parse turns that into None.
+                        double n = double.Parse(LexBuffer<char>.LexemeString(lexbuf), CultureInfo.InvariantCulture);
                         return Parser.token.NewFLOAT(n);
                     }
                 case 11:
                     {
                         // A second number form builds a Float token in the same way.
-                        double n = double.Parse(LexBuffer<char>.LexemeString(lexbuf));
+                        double n = double.Parse(LexBuffer<char>.LexemeString(lexbuf), CultureInfo.InvariantCulture);
                         return Parser.token.NewFLOAT(n);
                     }
                 case 12:

@@ -1,4 +1,5 @@
 using System;
+using System.Globalization;
 using System.Linq;
 using Xunit;
 
@@ -24,6 +25,10 @@ namespace Snmp.Tests
             Reads("<>0", Op.NotEqual, SnmpValue.NewFloat(0));
             Reads(">=5", Op.GreatThanOrEqual, SnmpValue.NewFloat(5));
             Reads("<=-1.5", Op.LessThanOrEqual, SnmpValue.NewFloat(-1.5));
+            CultureInfo culture = CultureInfo.CurrentCulture;
+            CultureInfo.CurrentCulture = new CultureInfo("de-DE");
+            Reads(">1.5", Op.GreaterThan, SnmpValue.NewFloat(1.5));
+            CultureInfo.CurrentCulture = culture;
             Reads("starts(Linux)", Op.Starts, SnmpValue.NewString("Linux"));
             Reads("ends(.local)", Op.Ends, SnmpValue.NewString(".local"));
             Reads("contains(eth)", Op.Contains, SnmpValue.NewString("eth"));
