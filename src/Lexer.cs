@@ -23,13 +23,13 @@ namespace Snmp
         }
 
         [CompilationMapping(SourceConstructFlags.Value)]
-        public static ushort[][] trans { get { return u.Lexer.jq; } }
+        public static ushort[][] trans { get { return Startup.Lexer.trans; } }
 
         [CompilationMapping(SourceConstructFlags.Value)]
-        public static ushort[] actions { get { return u.Lexer.jr; } }
+        public static ushort[] actions { get { return Startup.Lexer.actions; } }
 
         [CompilationMapping(SourceConstructFlags.Value)]
-        public static UnicodeTables _fslex_tables { get { return u.Lexer.js; } }
+        public static UnicodeTables _fslex_tables { get { return Startup.Lexer.tables; } }
 
         /// <summary>
         /// This never returns, and nothing shown calls it.

@@ -11,11 +11,11 @@ namespace Requests
     /// Each state accepts the earliest rule that matches the text read so far, so the longest
     /// match wins and a tie goes to the earlier rule. State 0 is the start.
     /// </summary>
-    internal static class u
+    internal static class Startup
     {
         internal static class Lexer
         {
-            internal static readonly ushort[][] jq = new ushort[][]
+            internal static readonly ushort[][] trans = new ushort[][]
             {
                 new ushort[] { 1, 2, 9, 13, 0xFFFF, 32, 32, 0xFFFF, 40, 40, 3, 41, 41, 4, 45, 45, 5, 48, 57, 6, 60, 60, 7, 61, 61, 8, 62, 62, 9, 99, 99, 10, 101, 101, 11, 115, 115, 12 },  // 0: start
                 new ushort[] { 0xFFFF, 0xFFFF },  // 1: end of input
@@ -51,12 +51,12 @@ namespace Requests
                 new ushort[] { 0xFFFF, 2, 9, 13, 0xFFFF, 32, 32, 0xFFFF, 40, 41, 0xFFFF, 60, 62, 0xFFFF },  // 31: "contains"
             };
 
-            internal static readonly ushort[] jr = new ushort[]
+            internal static readonly ushort[] actions = new ushort[]
             {
                 0xFFFF, 13, 12, 0, 1, 12, 10, 2, 4, 3, 12, 12, 12, 12, 6, 5, 12, 12, 12, 11, 12, 12, 12, 12, 9, 12, 12, 12, 12, 8, 12, 7
             };
 
-            internal static readonly UnicodeTables js = UnicodeTables.Create(jq, jr);
+            internal static readonly UnicodeTables tables = UnicodeTables.Create(trans, actions);
         }
     }
 }

@@ -1,6 +1,6 @@
 // Stand-in replacement of the fslex runtime (namespace Microsoft.FSharp.Text.Lexing), which no
 // package registry serves. Written from its callers (src/Lexer.cs, src/Evaluation.cs and the
-// u.Lexer tables), not from the original runtime; only what they use is here.
+// Startup.Lexer tables), not from the original runtime; only what they use is here.
 //
 // Table format of UnicodeTables (this replacement's own):
 // - trans[s] is the row of DFA state s: { eof, default, lo1, hi1, next1, lo2, hi2, next2, ... }.
