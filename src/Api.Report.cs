@@ -16,59 +16,53 @@ public static partial class Api{
 /// </summary>
 internal static Tuple<ValidatedRequest,FSharpOption<SnmpPacket>,FSharpOption<Evaluation.EvaluationResult>> evaluateResult(Tuple<ValidatedRequest,FSharpOption<SnmpPacket>> i,Request r,SnmpPacket p,Unit unitVar){
 // Only the first varbind of the response is evaluated; any further varbinds in the packet are
-// ignored. The cast assumes the PDU carries at least one varbind.
-var a = (AsnType)(p.Pdu.VbList[0].Value);
-Rule b = new Rule(GetGoodRequestData(r).ruleAlert,GetGoodRequestData(r).ruleDesc);
+// ignored. Reading VbList[0] assumes the PDU carries at least one varbind.
+var reading = p.Pdu.VbList[0].Value;
+Rule rule = new Rule(GetGoodRequestData(r).ruleAlert,GetGoodRequestData(r).ruleDesc);
 // A null result from parse means the alert text could not be parsed; that case becomes an
 // EvaluatedError carrying "Parse Error" instead of throwing.
-var c = Evaluation.parse(b.AlertIfText);
-{if((object)c == null){
-return Tuple.Create(i.Item1,i.Item2,FSharpOption<Evaluation.EvaluationResult>.Some(Evaluation.EvaluationResult.NewEvaluatedError(b,"Parse Error")));
+var parsed = Evaluation.parse(rule.AlertIfText);
+{if(parsed == null){
+return Tuple.Create(i.Item1,i.Item2,FSharpOption<Evaluation.EvaluationResult>.Some(Evaluation.EvaluationResult.NewEvaluatedError(rule,"Parse Error")));
 }else{
-var d = c;
 // Integer32, UInteger32 and Counter64 are all widened to double before the test, so rules compare
 // every numeric type the same way. Counter64 values above 2^53 lose precision in that conversion.
-if(a is Integer32){
-var e = d.Value;
-var f = (Integer32)a;
-Op g = e.Item1; SnmpValue h = e.Item2;
-if(Evaluation.test(g,h,SnmpValue.NewFloat((double)f.Value))){
-return Tuple.Create(i.Item1,i.Item2,FSharpOption<Evaluation.EvaluationResult>.Some(Evaluation.EvaluationResult.NewEvaluatedOK(b,true)));
+if(reading is Integer32){
+var value = (Integer32)reading;
+Op op = parsed.Value.Item1; SnmpValue baseValue = parsed.Value.Item2;
+if(Evaluation.test(op,baseValue,SnmpValue.NewFloat(value.Value))){
+return Tuple.Create(i.Item1,i.Item2,FSharpOption<Evaluation.EvaluationResult>.Some(Evaluation.EvaluationResult.NewEvaluatedOK(rule,true)));
 }else{
-return Tuple.Create(i.Item1,i.Item2,FSharpOption<Evaluation.EvaluationResult>.Some(Evaluation.EvaluationResult.NewEvaluatedOK(b,false)));}
+return Tuple.Create(i.Item1,i.Item2,FSharpOption<Evaluation.EvaluationResult>.Some(Evaluation.EvaluationResult.NewEvaluatedOK(rule,false)));}
 }else{
-if(a is UInteger32){
-var e = d.Value;
-var f = (UInteger32)a;
-Op g = e.Item1; SnmpValue h = e.Item2;
-if(Evaluation.test(g,h,SnmpValue.NewFloat((double)f.Value))){
-return Tuple.Create(i.Item1,i.Item2,FSharpOption<Evaluation.EvaluationResult>.Some(Evaluation.EvaluationResult.NewEvaluatedOK(b,true)));
+if(reading is UInteger32){
+var value = (UInteger32)reading;
+Op op = parsed.Value.Item1; SnmpValue baseValue = parsed.Value.Item2;
+if(Evaluation.test(op,baseValue,SnmpValue.NewFloat(value.Value))){
+return Tuple.Create(i.Item1,i.Item2,FSharpOption<Evaluation.EvaluationResult>.Some(Evaluation.EvaluationResult.NewEvaluatedOK(rule,true)));
 }else{
-return Tuple.Create(i.Item1,i.Item2,FSharpOption<Evaluation.EvaluationResult>.Some(Evaluation.EvaluationResult.NewEvaluatedOK(b,false)));}
+return Tuple.Create(i.Item1,i.Item2,FSharpOption<Evaluation.EvaluationResult>.Some(Evaluation.EvaluationResult.NewEvaluatedOK(rule,false)));}
 }else{
-if(a is Counter64){
-var e = d.Value;
-var f = (Counter64)a;
-Op g = e.Item1; SnmpValue h = e.Item2;
-if(Evaluation.test(g,h,SnmpValue.NewFloat((double)f.Value))){
-return Tuple.Create(i.Item1,i.Item2,FSharpOption<Evaluation.EvaluationResult>.Some(Evaluation.EvaluationResult.NewEvaluatedOK(b,true)));
+if(reading is Counter64){
+var value = (Counter64)reading;
+Op op = parsed.Value.Item1; SnmpValue baseValue = parsed.Value.Item2;
+if(Evaluation.test(op,baseValue,SnmpValue.NewFloat(value.Value))){
+return Tuple.Create(i.Item1,i.Item2,FSharpOption<Evaluation.EvaluationResult>.Some(Evaluation.EvaluationResult.NewEvaluatedOK(rule,true)));
 }else{
-return Tuple.Create(i.Item1,i.Item2,FSharpOption<Evaluation.EvaluationResult>.Some(Evaluation.EvaluationResult.NewEvaluatedOK(b,false)));}
+return Tuple.Create(i.Item1,i.Item2,FSharpOption<Evaluation.EvaluationResult>.Some(Evaluation.EvaluationResult.NewEvaluatedOK(rule,false)));}
 }else{
 // OctetString readings are compared as text through their ToString form, not as numbers.
-if(a is OctetString){
-var e = d.Value;
-var f = (OctetString)a;
-Op g = e.Item1; SnmpValue h = e.Item2;
-if(Evaluation.test(g,h,SnmpValue.NewString((f).ToString()))){
-return Tuple.Create(i.Item1,i.Item2,FSharpOption<Evaluation.EvaluationResult>.Some(Evaluation.EvaluationResult.NewEvaluatedOK(b,true)));
+if(reading is OctetString){
+var value = (OctetString)reading;
+Op op = parsed.Value.Item1; SnmpValue baseValue = parsed.Value.Item2;
+if(Evaluation.test(op,baseValue,SnmpValue.NewString(value.ToString()))){
+return Tuple.Create(i.Item1,i.Item2,FSharpOption<Evaluation.EvaluationResult>.Some(Evaluation.EvaluationResult.NewEvaluatedOK(rule,true)));
 }else{
-return Tuple.Create(i.Item1,i.Item2,FSharpOption<Evaluation.EvaluationResult>.Some(Evaluation.EvaluationResult.NewEvaluatedOK(b,false)));}
+return Tuple.Create(i.Item1,i.Item2,FSharpOption<Evaluation.EvaluationResult>.Some(Evaluation.EvaluationResult.NewEvaluatedOK(rule,false)));}
 }else{
 // Any other ASN type is reported as an error naming the type, so an unexpected reading never
 // counts as in alert or clear.
-var e = d.Value;
-return Tuple.Create(i.Item1,i.Item2,FSharpOption<Evaluation.EvaluationResult>.Some(Evaluation.EvaluationResult.NewEvaluatedError(b,PrintfModule.PrintFormatToStringThen<FSharpFunc<string,string>>(new PrintfFormat<FSharpFunc<string,string>,Unit,string,string,string>("Unknown type - %s")).Invoke(safeToType<AsnType>(a)))));}
+return Tuple.Create(i.Item1,i.Item2,FSharpOption<Evaluation.EvaluationResult>.Some(Evaluation.EvaluationResult.NewEvaluatedError(rule,PrintfModule.PrintFormatToStringThen<FSharpFunc<string,string>>(new PrintfFormat<FSharpFunc<string,string>,Unit,string,string,string>("Unknown type - %s")).Invoke(safeToType<AsnType>(reading)))));}
 }
 }
 }
@@ -86,49 +80,45 @@ return ListModule.Map<Tuple<ValidatedRequest,FSharpOption<SnmpPacket>>,Tuple<Val
 /// left unset.
 /// </summary>
 internal static FSharpOption<SnmpMonitorStruct> buildMonitorStruct(FSharpOption<MonitorData> req,FSharpOption<SnmpPacket> pack,FSharpOption<Evaluation.EvaluationResult> eval,Unit unitVar){
-var a = req;
-var b = a.Value;
-var c = new SnmpMonitorStruct();
-c.Name = b.oidDescription;
-c.OID = b.Oid;
-var d = new SnmpRuleStruct();
-c.Rule = d;
-d.Description = b.ruleDesc;
-d.AlertIf = b.ruleAlert;
+var monitorData = req.Value;
+var monitor = new SnmpMonitorStruct();
+monitor.Name = monitorData.oidDescription;
+monitor.OID = monitorData.Oid;
+var rule = new SnmpRuleStruct();
+monitor.Rule = rule;
+rule.Description = monitorData.ruleDesc;
+rule.AlertIf = monitorData.ruleAlert;
 // The report stores the inverse of ruleEnabled, so an enabled rule is written as DontEvaluate
 // false.
-d.DontEvaluate = !b.ruleEnabled;
+rule.DontEvaluate = !monitorData.ruleEnabled;
 {if(pack != null){
-var e = pack;
-var f = e.Value;
-var g = f.Pdu;
-if(g != null){
+var pdu = pack.Value.Pdu;
+if(pdu != null){
 // Only the first varbind is read, matching evaluateResult, which also reads only VbList[0]. A PDU
 // with no varbinds leaves Current unset instead of failing.
-if(g.VbCount > 0){
-var h = ((object)g.VbList[0].Oid).ToString();
+if(pdu.VbCount > 0){
+var oid = pdu.VbList[0].Oid.ToString();
 // A response whose first varbind is this OID is reported as "Unknown Context" rather than showing
 // the returned value, so the report does not present it as a reading.
-if(string.Equals(h,"1.3.6.1.6.3.12.1.5.0")){
-d.Current = "Unknown Context";
+if(string.Equals(oid,"1.3.6.1.6.3.12.1.5.0")){
+rule.Current = "Unknown Context";
 }else{
-d.Current = ((object)g.VbList[0].Value).ToString();}
+rule.Current = pdu.VbList[0].Value.ToString();}
 }
 }}
 }
 {if(eval != null){
-var e = eval;
-var f = e.Value;
+var result = eval.Value;
 // An error result fills only Error, and an OK result fills only InAlert, so each entry carries one
 // or the other.
-if(f is Evaluation.EvaluationResult.EvaluatedError){
-var g = (Evaluation.EvaluationResult.EvaluatedError)f;
-d.Error = g.item2;
+if(result is Evaluation.EvaluationResult.EvaluatedError){
+var error = (Evaluation.EvaluationResult.EvaluatedError)result;
+rule.Error = error.item2;
 }else{
-var h = (Evaluation.EvaluationResult.EvaluatedOK)f;
-d.InAlert = h.item2;}
+var ok = (Evaluation.EvaluationResult.EvaluatedOK)result;
+rule.InAlert = ok.item2;}
 }}
-return FSharpOption<SnmpMonitorStruct>.Some(c);
+return FSharpOption<SnmpMonitorStruct>.Some(monitor);
 }
 /// <summary>
 /// Copies the V3 context and security settings of the request onto the device and then builds the
@@ -136,87 +126,61 @@ return FSharpOption<SnmpMonitorStruct>.Some(c);
 /// kind.
 /// </summary>
 internal static FSharpOption<SnmpMonitorStruct> applyV3Settings(SnmpDeviceStruct device,Tuple<ValidatedRequest,FSharpOption<SnmpPacket>,FSharpOption<Evaluation.EvaluationResult>> i,Request matchValue,Unit unitVar){
-var a = (Request.V3Request)matchValue;
-var b = a.item;
-var c = b.ContextValue;
-{if(c != null){
-var d = c;
-device.Context = d.Value;
+var v3RequestData = ((Request.V3Request)matchValue).item;
+var context = v3RequestData.ContextValue;
+{if(context != null){
+device.Context = context.Value;
 }}
-var e = b.SecurityValue;
+var security = v3RequestData.SecurityValue;
 // Each security level fills only the fields it carries: Username sets the user; Authorization adds
 // the password and auth protocol; Privacy adds the encryption key and cipher.
-if(e is V3SecurityData.Username){
-var f = (V3SecurityData.Username)e;
-var g = f.item;
-device.V3User = g.item;
+if(security is V3SecurityData.Username){
+var username = (V3SecurityData.Username)security;
+device.V3User = username.item.item;
 }else{
-if(e is V3SecurityData.Authorization){
-var f = (V3SecurityData.Authorization)e;
-var g = f.item1;
-SnmpAuth j = f.item3;
-var h = f.item2;
-var k = g.item;
-var l = h.item;
-device.V3User = k;
-device.V3Password = l;
-device.Authentication = j;
+if(security is V3SecurityData.Authorization){
+var authorization = (V3SecurityData.Authorization)security;
+device.V3User = authorization.item1.item;
+device.V3Password = authorization.item2.item;
+device.Authentication = authorization.item3;
 }else{
-if(e is V3SecurityData.Privacy){
-var f = (V3SecurityData.Privacy)e;
-var g = f.item1;
-SnmpEnc m = f.item5;
-var n = f.item4;
-SnmpAuth j = f.item3;
-var h = f.item2;
-var k = g.item;
-var l = h.item;
-var o = n.item;
-device.V3User = k;
-device.V3Password = l;
-device.Authentication = j;
-device.V3EncryptionKey = o;
-device.Encryption = m;
+if(security is V3SecurityData.Privacy){
+var privacy = (V3SecurityData.Privacy)security;
+device.V3User = privacy.item1.item;
+device.V3Password = privacy.item2.item;
+device.Authentication = privacy.item3;
+device.V3EncryptionKey = privacy.item4.item;
+device.Encryption = privacy.item5;
 }else{
 // The fallback case assumes Unknown is the only remaining kind. Each of its parts is optional and
 // is copied only when present, so absent parts leave the device fields as they were.
-var f = (V3SecurityData.Unknown)e;
-var p = f.item1;
-var q = f.item3;
-var r = f.item2;
-{if(p != null){
-var s = p;
-var g = s.Value;
-device.V3User = g.item;
+var unknown = (V3SecurityData.Unknown)security;
+{if(unknown.item1 != null){
+device.V3User = unknown.item1.Value.item;
 }}
-{if(r != null){
-var t = r;
-var h = t.Value;
-device.V3Password = h.item;
+{if(unknown.item2 != null){
+device.V3Password = unknown.item2.Value.item;
 }}
-{if(q != null){
-var u = q;
-var n = u.Value;
-device.V3EncryptionKey = n.item;
+{if(unknown.item3 != null){
+device.V3EncryptionKey = unknown.item3.Value.item;
 }}
 }}
 }
-return buildMonitorStruct(b.MonitorDataValue,i.Item2,i.Item3,null);
+return buildMonitorStruct(v3RequestData.MonitorDataValue,i.Item2,i.Item3,null);
 }
 /// <summary>
 /// Groups the results by the key from IdentityKeySelector, reshapes each group, maps it to an
 /// SnmpGroupStruct, and writes the document as indented JSON with Version "1".
 /// </summary>
 public static string serialize(FSharpList<Tuple<ValidatedRequest,FSharpOption<SnmpPacket>,FSharpOption<Evaluation.EvaluationResult>>> data){
-var a = new ListConverter();
-var b = SeqModule.Map<Tuple<int,IEnumerable<Tuple<int,IEnumerable<Tuple<ValidatedRequest,FSharpOption<SnmpPacket>,FSharpOption<Evaluation.EvaluationResult>>>>>>,SnmpGroupStruct>(new DeviceGroupMapper(a), SeqModule.Map<Tuple<int,IEnumerable<Tuple<ValidatedRequest,FSharpOption<SnmpPacket>,FSharpOption<Evaluation.EvaluationResult>>>>,Tuple<int,IEnumerable<Tuple<int,IEnumerable<Tuple<ValidatedRequest,FSharpOption<SnmpPacket>,FSharpOption<Evaluation.EvaluationResult>>>>>>>(new GroupRequestsByKey(), SeqModule.GroupBy<Tuple<ValidatedRequest,FSharpOption<SnmpPacket>,FSharpOption<Evaluation.EvaluationResult>>,int>(new IdentityKeySelector(), (IEnumerable<Tuple<ValidatedRequest,FSharpOption<SnmpPacket>,FSharpOption<Evaluation.EvaluationResult>>>)data)));
-var c = new SnmpDocumentStruct();
-var d = c;
+var toCSharpList = new ListConverter();
+var groups = SeqModule.Map<Tuple<int,IEnumerable<Tuple<int,IEnumerable<Tuple<ValidatedRequest,FSharpOption<SnmpPacket>,FSharpOption<Evaluation.EvaluationResult>>>>>>,SnmpGroupStruct>(new DeviceGroupMapper(toCSharpList), SeqModule.Map<Tuple<int,IEnumerable<Tuple<ValidatedRequest,FSharpOption<SnmpPacket>,FSharpOption<Evaluation.EvaluationResult>>>>,Tuple<int,IEnumerable<Tuple<int,IEnumerable<Tuple<ValidatedRequest,FSharpOption<SnmpPacket>,FSharpOption<Evaluation.EvaluationResult>>>>>>>(new GroupRequestsByKey(), SeqModule.GroupBy<Tuple<ValidatedRequest,FSharpOption<SnmpPacket>,FSharpOption<Evaluation.EvaluationResult>>,int>(new IdentityKeySelector(), data)));
+var document = new SnmpDocumentStruct();
 // The lazy sequence is materialised here, so the grouping and mapping run once, at this point.
-var e = SeqModule.ToList<SnmpGroupStruct>(b);
-d.Groups = new List<SnmpGroupStruct>((IEnumerable<SnmpGroupStruct>)e);
-c.Version = "1";
-return JsonConvert.SerializeObject(c,Newtonsoft.Json.Formatting.Indented);
+var groupList = SeqModule.ToList<SnmpGroupStruct>(groups);
+document.Groups = new List<SnmpGroupStruct>(groupList);
+document.Version = "1";
+return JsonConvert.SerializeObject(document,Newtonsoft.Json.Formatting.Indented);
 }
 /// <summary>
 /// Identifies a request by its device, its group and the alerting options that apply to it.
@@ -282,17 +246,17 @@ this.createsTicketValue = createsTicket; this.severityValue = severity;
 /// </summary>
 public int CompareTo(IdInfo obj) {
 if ((object)obj == null) {return 1;} else {
-var c0 = this.idValue.CompareTo((obj).idValue);
+var c0 = this.idValue.CompareTo(obj.idValue);
 if (c0 < 0) {return c0;} else {if (c0 > 0) {return c0;} else {return Api.CompareIdInfo(this,obj,null);}}}
 }
 public int CompareTo(object obj) {
 return this.CompareTo((IdInfo)obj);
 }
 public int CompareTo(object obj, System.Collections.IComparer comp) {
-var tupledArg = (IdInfo)obj;
-if ((object)tupledArg == null) {return 1;} else {
-var c0 = this.idValue.CompareTo((tupledArg).idValue);
-if (c0 < 0) {return c0;} else {if (c0 > 0) {return c0;} else {return Api.CompareIdInfoWith(comp,this,tupledArg,null);}}}
+var other = (IdInfo)obj;
+if ((object)other == null) {return 1;} else {
+var c0 = this.idValue.CompareTo(other.idValue);
+if (c0 < 0) {return c0;} else {if (c0 > 0) {return c0;} else {return Api.CompareIdInfoWith(comp,this,other,null);}}}
 }
 public int GetHashCode(System.Collections.IEqualityComparer comp) {
 return Api.GetIdInfoHash(comp,this,null);
@@ -306,10 +270,10 @@ return this.GetHashCode(LanguagePrimitives.GenericEqualityComparer);
 /// </summary>
 public bool Equals(object obj, System.Collections.IEqualityComparer comp) {
 var i = obj as IdInfo; if (i != null){
-if (this.idValue == (i).idValue) {
-if (this.groupIdValue == (i).groupIdValue) {
-if (this.deviceIdValue == (i).deviceIdValue) {
-if (string.Equals(this.groupNameValue,(i).groupNameValue)) {
+if (this.idValue == i.idValue) {
+if (this.groupIdValue == i.groupIdValue) {
+if (this.deviceIdValue == i.deviceIdValue) {
+if (string.Equals(this.groupNameValue,i.groupNameValue)) {
 return Api.IdInfoEqualsWith(this,i,comp,null);
 } else {return false;}
 } else {return false;}
@@ -322,18 +286,18 @@ return Api.IdInfoEqualsWith(this,i,comp,null);
 /// </summary>
 public bool Equals(IdInfo obj) {
 if (obj != null) {
-if (this.idValue == (obj).idValue) {
-if (this.groupIdValue == (obj).groupIdValue) {
-if (this.deviceIdValue == (obj).deviceIdValue) {
+if (this.idValue == obj.idValue) {
+if (this.groupIdValue == obj.groupIdValue) {
+if (this.deviceIdValue == obj.deviceIdValue) {
 return Api.IdInfoEquals(this,obj,null);
 } else {return false;}
 } else {return false;}
 } else {return false;}
 } else {return false;}}
 public override sealed bool Equals(object obj) {
-var tupledArg = obj as IdInfo;
-if (tupledArg != null) {
-return this.Equals((IdInfo)tupledArg);
+var other = obj as IdInfo;
+if (other != null) {
+return this.Equals(other);
 } else {return false;}
 }
 }
