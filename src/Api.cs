@@ -120,20 +120,20 @@ namespace Snmp
         /// Extracts the identity info of a request.
         /// </summary>
         /// <returns>Identity info of a request.</returns>
-        /// <param name="_arg1">Request to extract identity info from.</param>
-        public static IdInfo GetRequestIdentity(Request _arg1)
+        /// <param name="request">Request to extract identity info from.</param>
+        public static IdInfo GetRequestIdentity(Request request)
         {
-            if (_arg1.IsV2Request)
+            if (request.IsV2Request)
             {
-                return ((Request.V2Request)_arg1).item.IdInfoValue;
+                return ((Request.V2Request)request).item.IdInfoValue;
             }
-            else if (_arg1.IsV3Request)
+            else if (request.IsV3Request)
             {
-                return ((Request.V3Request)_arg1).item.IdInfoValue;
+                return ((Request.V3Request)request).item.IdInfoValue;
             }
             else
             {
-                return ((Request.V1Request)_arg1).item.IdInfoValue;
+                return ((Request.V1Request)request).item.IdInfoValue;
             }
         }
 
@@ -141,20 +141,20 @@ namespace Snmp
         /// Extracts the request data of a request. 
         /// </summary>
         /// <returns>Request data if request contains a valid request (holds precesion off OIDs to query info from), None otherwise.</returns>
-        /// <param name="_arg1">Request to extract request data from.</param>
-        public static FSharpOption<MonitorData> GetRequestData(Request _arg1)
+        /// <param name="request">Request to extract request data from.</param>
+        public static FSharpOption<MonitorData> GetRequestData(Request request)
         {
-            if (_arg1.IsV2Request)
+            if (request.IsV2Request)
             {
-                return ((Request.V2Request)_arg1).item.MonitorDataValue;
+                return ((Request.V2Request)request).item.MonitorDataValue;
             }
-            else if (_arg1.IsV3Request)
+            else if (request.IsV3Request)
             {
-                return ((Request.V3Request)_arg1).item.MonitorDataValue;
+                return ((Request.V3Request)request).item.MonitorDataValue;
             }
             else
             {
-                return ((Request.V1Request)_arg1).item.MonitorDataValue;
+                return ((Request.V1Request)request).item.MonitorDataValue;
             }
         }
 
@@ -170,16 +170,16 @@ namespace Snmp
         /// Unwraps a request from ValidatedRequest.
         /// </summary>
         /// <returns>A request.</returns>
-        /// <param name="_arg1">Request to extract request data from.</param>
-        public static Request GetRequest(ValidatedRequest _arg1)
+        /// <param name="validatedRequest">Request to extract request data from.</param>
+        public static Request GetRequest(ValidatedRequest validatedRequest)
         {
-            if (_arg1.IsBad)
+            if (validatedRequest.IsBad)
             {
-                return ((ValidatedRequest.Bad)_arg1).item;
+                return ((ValidatedRequest.Bad)validatedRequest).item;
             }
             else
             {
-                return ((ValidatedRequest.Good)_arg1).item;
+                return ((ValidatedRequest.Good)validatedRequest).item;
             }
         }
 
@@ -221,11 +221,11 @@ namespace Snmp
         /// <param name="r">Request to validate.</param>
         public static ValidatedRequest ValidateIP(Request r)
         {
-            IdInfo identitity = GetRequestIdentity(r);
+            IdInfo identity = GetRequestIdentity(r);
             System.Net.IPAddress ip = null;
             // Only the bool from TryParse decides the result; the parsed address is thrown away. A
             // null ipValue makes TryParse return false, so the request is Bad.
-            if (new Tuple<bool, System.Net.IPAddress>(System.Net.IPAddress.TryParse(identitity.ipValue, out ip), ip).Item1)
+            if (System.Net.IPAddress.TryParse(identity.ipValue, out ip))
             {
                 return ValidatedRequest.NewGood(r);
             }
@@ -365,25 +365,25 @@ namespace Snmp
             return new MapRequestList(new PlatformFilterMapping(apiCallFilter));
         }
 
-        public static bool IsV3Request(Request _arg1)
+        public static bool IsV3Request(Request request)
         {
-            return _arg1.IsV3Request;
+            return request.IsV3Request;
         }
 
-        public static bool IsValid(ValidatedRequest _arg1)
+        public static bool IsValid(ValidatedRequest validatedRequest)
         {
-            return !_arg1.IsBad;
+            return !validatedRequest.IsBad;
         }
 
-        public static Request UnwrapRequest(ValidatedRequest _arg1)
+        public static Request UnwrapRequest(ValidatedRequest validatedRequest)
         {
-            if (_arg1.IsBad)
+            if (validatedRequest.IsBad)
             {
-                return ((ValidatedRequest.Bad)_arg1).item;
+                return ((ValidatedRequest.Bad)validatedRequest).item;
             }
             else
             {
-                return ((ValidatedRequest.Good)_arg1).item;
+                return ((ValidatedRequest.Good)validatedRequest).item;
             }
         }
 
@@ -439,29 +439,29 @@ namespace Snmp
             }
         }
 
-        internal static FSharpAsync<b> CollectPacketsAsync<b>(FSharpMailboxProcessor<CollectorMsg> inbox, FSharpList<byte[]> n)
+        internal static FSharpAsync<b> CollectPacketsAsync<b>(FSharpMailboxProcessor<CollectorMsg> inbox, FSharpList<byte[]> packets)
         {
-            // n holds the packets collected so far in this loop.
-            return Microsoft.FSharp.Core.ExtraTopLevelOperators.DefaultAsyncBuilder.Delay<b>(new CollectLoopClosure<b>(inbox, n));
+            // packets holds the packets collected so far in this loop.
+            return Microsoft.FSharp.Core.ExtraTopLevelOperators.DefaultAsyncBuilder.Delay<b>(new CollectLoopClosure<b>(inbox, packets));
         }
 
-        internal static FSharpAsync<Unit> SendDatagramAsync(System.Net.Sockets.UdpClient udp, byte[] b, System.Net.IPEndPoint e)
+        internal static FSharpAsync<Unit> SendDatagramAsync(System.Net.Sockets.UdpClient udp, byte[] payload, System.Net.IPEndPoint endpoint)
         {
-            return Microsoft.FSharp.Core.ExtraTopLevelOperators.DefaultAsyncBuilder.Delay<Unit>(new SendDatagramClosure(udp, b, e));
+            return Microsoft.FSharp.Core.ExtraTopLevelOperators.DefaultAsyncBuilder.Delay<Unit>(new SendDatagramClosure(udp, payload, endpoint));
         }
 
-        internal static FSharpAsync<Unit> RunAllAsync(IEnumerable<FSharpAsync<Unit>> f)
+        internal static FSharpAsync<Unit> RunAllAsync(IEnumerable<FSharpAsync<Unit>> steps)
         {
-            return Microsoft.FSharp.Core.ExtraTopLevelOperators.DefaultAsyncBuilder.Delay<Unit>(new RunAllClosure(f));
+            return Microsoft.FSharp.Core.ExtraTopLevelOperators.DefaultAsyncBuilder.Delay<Unit>(new RunAllClosure(steps));
         }
 
         /// <summary>
-        /// m maps request ids to their pending sends, and xr accumulates decoded results; both are
-        /// carried through the listen loop.
+        /// pending maps request ids to their pending sends, and received accumulates decoded
+        /// results; both are carried through the listen loop.
         /// </summary>
-        internal static FSharpAsync<FSharpList<a>> ListenAsync<a>(FSharpFunc<byte[], FSharpOption<Tuple<int, a>>> dec, System.Net.Sockets.UdpClient udp, FSharpMailboxProcessor<CollectorMsg> collector, CancellationTokenSource listenCancel, Stopwatch timer, FSharpMap<int, FSharpAsync<Unit>> m, FSharpList<a> xr)
+        internal static FSharpAsync<FSharpList<a>> ListenAsync<a>(FSharpFunc<byte[], FSharpOption<Tuple<int, a>>> dec, System.Net.Sockets.UdpClient udp, FSharpMailboxProcessor<CollectorMsg> collector, CancellationTokenSource listenCancel, Stopwatch timer, FSharpMap<int, FSharpAsync<Unit>> pending, FSharpList<a> received)
         {
-            return Microsoft.FSharp.Core.ExtraTopLevelOperators.DefaultAsyncBuilder.Delay<FSharpList<a>>(new ListenLoopClosure<a>(dec, udp, collector, listenCancel, timer, m, xr));
+            return Microsoft.FSharp.Core.ExtraTopLevelOperators.DefaultAsyncBuilder.Delay<FSharpList<a>>(new ListenLoopClosure<a>(dec, udp, collector, listenCancel, timer, pending, received));
         }
 
         /// <summary>
@@ -478,17 +478,17 @@ namespace Snmp
             return Microsoft.FSharp.Core.ExtraTopLevelOperators.DefaultAsyncBuilder.Delay<FSharpList<a>>(new SendLoopClosure<a>(requests, enc, dec));
         }
 
-        public static SnmpSharpNet.AuthenticationDigests mapAuthenticationType(SnmpAuth a)
+        public static SnmpSharpNet.AuthenticationDigests mapAuthenticationType(SnmpAuth authentication)
         {
-            if (a == SnmpAuth.MD5)
+            if (authentication == SnmpAuth.MD5)
             {
                 return SnmpSharpNet.AuthenticationDigests.MD5;
             }
-            else if (a == SnmpAuth.SHA)
+            else if (authentication == SnmpAuth.SHA)
             {
                 return SnmpSharpNet.AuthenticationDigests.SHA1;
             }
-            else if (a == SnmpAuth.None)
+            else if (authentication == SnmpAuth.None)
             {
                 return SnmpSharpNet.AuthenticationDigests.None;
             }
@@ -499,29 +499,29 @@ namespace Snmp
             }
         }
 
-        public static SnmpSharpNet.PrivacyProtocols mapEncyptionType(SnmpEnc a)
+        public static SnmpSharpNet.PrivacyProtocols mapEncyptionType(SnmpEnc encryption)
         {
-            if (a == SnmpEnc.DES)
+            if (encryption == SnmpEnc.DES)
             {
                 return SnmpSharpNet.PrivacyProtocols.DES;
             }
-            else if (a == SnmpEnc.AES128)
+            else if (encryption == SnmpEnc.AES128)
             {
                 return SnmpSharpNet.PrivacyProtocols.AES128;
             }
-            else if (a == SnmpEnc.AES192)
+            else if (encryption == SnmpEnc.AES192)
             {
                 return SnmpSharpNet.PrivacyProtocols.AES192;
             }
-            else if (a == SnmpEnc.AES256)
+            else if (encryption == SnmpEnc.AES256)
             {
                 return SnmpSharpNet.PrivacyProtocols.AES256;
             }
-            else if (a == SnmpEnc.TripleDES)
+            else if (encryption == SnmpEnc.TripleDES)
             {
                 return SnmpSharpNet.PrivacyProtocols.TripleDES;
             }
-            else if (a == SnmpEnc.None)
+            else if (encryption == SnmpEnc.None)
             {
                 return SnmpSharpNet.PrivacyProtocols.None;
             }
@@ -602,14 +602,14 @@ namespace Snmp
             // be found before the full decode, which needs the matching request's engine settings.
             UserSecurityModel usm = v3response.GetUSM(i, i.Length);
             int messageId = v3response.MessageId;
-            FSharpOption<Request> networkAttempt = ListModule.TryFind<Request>(new MatchRequestIdPredicate(messageId), valid);
-            if (networkAttempt == null)
+            FSharpOption<Request> matchingRequest = ListModule.TryFind<Request>(new MatchRequestIdPredicate(messageId), valid);
+            if (matchingRequest == null)
             {
                 return null;
             }
             else
             {
-                Request request = networkAttempt.Value;
+                Request request = matchingRequest.Value;
                 if (request.IsV3Request)
                 {
                     V3RequestData v3request = ((Request.V3Request)request).item;

@@ -21,9 +21,9 @@ namespace Snmp
                 this.bytes = bytes;
                 this.toEndPoint = toEndPoint;
             }
-            public override IAsyncResult Invoke(Tuple<AsyncCallback, object> tupledArg)
+            public override IAsyncResult Invoke(Tuple<AsyncCallback, object> callbackAndState)
             {
-                return udp.BeginSend(bytes, bytes.Length, toEndPoint, tupledArg.Item1, tupledArg.Item2);
+                return udp.BeginSend(bytes, bytes.Length, toEndPoint, callbackAndState.Item1, callbackAndState.Item2);
             }
         }
 
@@ -53,9 +53,9 @@ namespace Snmp
             {
                 this.udp = udp;
             }
-            public override IAsyncResult Invoke(Tuple<AsyncCallback, object> tupledArg)
+            public override IAsyncResult Invoke(Tuple<AsyncCallback, object> callbackAndState)
             {
-                return udp.BeginReceive(tupledArg.Item1, tupledArg.Item2);
+                return udp.BeginReceive(callbackAndState.Item1, callbackAndState.Item2);
             }
         }
 
