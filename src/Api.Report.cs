@@ -169,12 +169,12 @@ device.V3EncryptionKey = unknown.item3.Value.item;
 return buildMonitorStruct(v3RequestData.MonitorDataValue,i.Item2,i.Item3,null);
 }
 /// <summary>
-/// Groups the results by the key from IdentityKeySelector, reshapes each group, maps it to an
+/// Groups the results by the key from GroupIdSelector, reshapes each group, maps it to an
 /// SnmpGroupStruct, and writes the document as indented JSON with Version "1".
 /// </summary>
 public static string serialize(FSharpList<Tuple<ValidatedRequest,FSharpOption<SnmpPacket>,FSharpOption<Evaluation.EvaluationResult>>> data){
 var toCSharpList = new ListConverter();
-var groups = SeqModule.Map<Tuple<int,IEnumerable<Tuple<int,IEnumerable<Tuple<ValidatedRequest,FSharpOption<SnmpPacket>,FSharpOption<Evaluation.EvaluationResult>>>>>>,SnmpGroupStruct>(new DeviceGroupMapper(toCSharpList), SeqModule.Map<Tuple<int,IEnumerable<Tuple<ValidatedRequest,FSharpOption<SnmpPacket>,FSharpOption<Evaluation.EvaluationResult>>>>,Tuple<int,IEnumerable<Tuple<int,IEnumerable<Tuple<ValidatedRequest,FSharpOption<SnmpPacket>,FSharpOption<Evaluation.EvaluationResult>>>>>>>(new GroupRequestsByKey(), SeqModule.GroupBy<Tuple<ValidatedRequest,FSharpOption<SnmpPacket>,FSharpOption<Evaluation.EvaluationResult>>,int>(new IdentityKeySelector(), data)));
+var groups = SeqModule.Map<Tuple<int,IEnumerable<Tuple<int,IEnumerable<Tuple<ValidatedRequest,FSharpOption<SnmpPacket>,FSharpOption<Evaluation.EvaluationResult>>>>>>,SnmpGroupStruct>(new DeviceGroupMapper(toCSharpList), SeqModule.Map<Tuple<int,IEnumerable<Tuple<ValidatedRequest,FSharpOption<SnmpPacket>,FSharpOption<Evaluation.EvaluationResult>>>>,Tuple<int,IEnumerable<Tuple<int,IEnumerable<Tuple<ValidatedRequest,FSharpOption<SnmpPacket>,FSharpOption<Evaluation.EvaluationResult>>>>>>>(new GroupRequestsByDevice(), SeqModule.GroupBy<Tuple<ValidatedRequest,FSharpOption<SnmpPacket>,FSharpOption<Evaluation.EvaluationResult>>,int>(new GroupIdSelector(), data)));
 var document = new SnmpDocumentStruct();
 // The lazy sequence is materialised here, so the grouping and mapping run once, at this point.
 var groupList = SeqModule.ToList<SnmpGroupStruct>(groups);

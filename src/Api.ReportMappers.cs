@@ -126,7 +126,7 @@ namespace Snmp
     }
 
     [global::System.Serializable]
-    internal class GroupKeySelector : FSharpFunc<Tuple<Snmp.Api.ValidatedRequest, Microsoft.FSharp.Core.FSharpOption<SnmpSharpNet.SnmpPacket>, Microsoft.FSharp.Core.FSharpOption<Snmp.Evaluation.EvaluationResult>>, int> {
+    internal class DeviceIdSelector : FSharpFunc<Tuple<Snmp.Api.ValidatedRequest, Microsoft.FSharp.Core.FSharpOption<SnmpSharpNet.SnmpPacket>, Microsoft.FSharp.Core.FSharpOption<Snmp.Evaluation.EvaluationResult>>, int> {
       
       public override int Invoke(Tuple<ValidatedRequest, FSharpOption<SnmpPacket>, FSharpOption<Evaluation.EvaluationResult>> s) {
           // The key is the device id, not the group id, so each bucket holds one device's
@@ -136,22 +136,22 @@ namespace Snmp
     }
     
     [global::System.Serializable]
-    internal class GroupRequestsByKey : FSharpFunc<Tuple<int, IEnumerable<Tuple<ValidatedRequest, FSharpOption<SnmpPacket>, FSharpOption<Evaluation.EvaluationResult>>>>, Tuple<int, IEnumerable<Tuple<int, IEnumerable<Tuple<ValidatedRequest, FSharpOption<SnmpPacket>, FSharpOption<Evaluation.EvaluationResult>>>>>>> {
+    internal class GroupRequestsByDevice : FSharpFunc<Tuple<int, IEnumerable<Tuple<ValidatedRequest, FSharpOption<SnmpPacket>, FSharpOption<Evaluation.EvaluationResult>>>>, Tuple<int, IEnumerable<Tuple<int, IEnumerable<Tuple<ValidatedRequest, FSharpOption<SnmpPacket>, FSharpOption<Evaluation.EvaluationResult>>>>>>> {
       
       public override Tuple<int, IEnumerable<Tuple<int, IEnumerable<Tuple<ValidatedRequest, FSharpOption<SnmpPacket>, FSharpOption<Evaluation.EvaluationResult>>>>>> Invoke(Tuple<int, IEnumerable<Tuple<ValidatedRequest, FSharpOption<SnmpPacket>, FSharpOption<Evaluation.EvaluationResult>>>> k) {
           var requests = k.Item2;
           // Keeps the outer key from Item1 and regroups only the inner sequence by device. The
           // result is a group key paired with one sequence per device id.
-          return new Tuple<int, IEnumerable<Tuple<int, IEnumerable<Tuple<ValidatedRequest, FSharpOption<SnmpPacket>, FSharpOption<Evaluation.EvaluationResult>>>>>>(k.Item1, Microsoft.FSharp.Collections.SeqModule.GroupBy<Tuple<ValidatedRequest, FSharpOption<SnmpPacket>, FSharpOption<Evaluation.EvaluationResult>>, int>(new Snmp.Api.GroupKeySelector(), requests));
+          return new Tuple<int, IEnumerable<Tuple<int, IEnumerable<Tuple<ValidatedRequest, FSharpOption<SnmpPacket>, FSharpOption<Evaluation.EvaluationResult>>>>>>(k.Item1, Microsoft.FSharp.Collections.SeqModule.GroupBy<Tuple<ValidatedRequest, FSharpOption<SnmpPacket>, FSharpOption<Evaluation.EvaluationResult>>, int>(new Snmp.Api.DeviceIdSelector(), requests));
       }
     }
     
     [global::System.Serializable]
-    internal class IdentityKeySelector : FSharpFunc<Tuple<ValidatedRequest, FSharpOption<SnmpPacket>, FSharpOption<Evaluation.EvaluationResult>>, int> {
+    internal class GroupIdSelector : FSharpFunc<Tuple<ValidatedRequest, FSharpOption<SnmpPacket>, FSharpOption<Evaluation.EvaluationResult>>, int> {
       
       public override int Invoke(Tuple<ValidatedRequest, FSharpOption<SnmpPacket>, FSharpOption<Evaluation.EvaluationResult>> k) {
           var request = k.Item1;
-          // The key is the group id. GroupKeySelector keys by device id instead.
+          // The key is the group id. DeviceIdSelector keys by device id instead.
           return Snmp.Api.GetRequestIdentity(Snmp.Api.GetRequest(request)).groupIdValue;
       }
     }

@@ -308,20 +308,20 @@ namespace Snmp
 			}
 		}
 		[Serializable]
-		internal class PassThroughStage : FSharpFunc<Api.Request, Api.ValidatedRequest>
+		internal class ValidateOIDStage : FSharpFunc<Api.Request, Api.ValidatedRequest>
 		{
-			internal PassThroughStage() { }
+			internal ValidateOIDStage() { }
 			public override Api.ValidatedRequest Invoke(Api.Request r)
 			{
 				return Api.ValidateOID(r);
 			}
 		}
 		[Serializable]
-		internal class WrapGoodStage : FSharpFunc<Api.ValidatedRequest, Api.ValidatedRequest>
+		internal class BindOIDStage : FSharpFunc<Api.ValidatedRequest, Api.ValidatedRequest>
 		{
 			[DebuggerBrowsable(DebuggerBrowsableState.Never)]
 			public FSharpFunc<Api.Request, Api.ValidatedRequest> switchFunction;
-			internal WrapGoodStage(FSharpFunc<Api.Request, Api.ValidatedRequest> switchFunction)
+			internal BindOIDStage(FSharpFunc<Api.Request, Api.ValidatedRequest> switchFunction)
 			{
 				this.switchFunction = switchFunction;
 			}
@@ -334,11 +334,11 @@ namespace Snmp
 		/// ValidateIP always runs first; its result is then handed to nextStep.
 		/// </summary>
 		[Serializable]
-		internal class BindStage : FSharpFunc<Api.Request, Api.ValidatedRequest>
+		internal class ValidateIPStage : FSharpFunc<Api.Request, Api.ValidatedRequest>
 		{
 			[DebuggerBrowsable(DebuggerBrowsableState.Never)]
 			public FSharpFunc<Api.ValidatedRequest, Api.ValidatedRequest> nextStep;
-			internal BindStage(FSharpFunc<Api.ValidatedRequest, Api.ValidatedRequest> nextStep)
+			internal ValidateIPStage(FSharpFunc<Api.ValidatedRequest, Api.ValidatedRequest> nextStep)
 			{
 				this.nextStep = nextStep;
 			}
@@ -348,20 +348,20 @@ namespace Snmp
 			}
 		}
 		[Serializable]
-		internal class ValidateStageSeed : FSharpFunc<Api.Request, Api.ValidatedRequest>
+		internal class ValidateV3SecurityStage : FSharpFunc<Api.Request, Api.ValidatedRequest>
 		{
-			internal ValidateStageSeed() { }
+			internal ValidateV3SecurityStage() { }
 			public override Api.ValidatedRequest Invoke(Api.Request r)
 			{
 				return Api.ValidateV3SecurityData(r);
 			}
 		}
 		[Serializable]
-		internal class ValidateStageWrapper : FSharpFunc<Api.ValidatedRequest, Api.ValidatedRequest>
+		internal class BindV3SecurityStage : FSharpFunc<Api.ValidatedRequest, Api.ValidatedRequest>
 		{
 			[DebuggerBrowsable(DebuggerBrowsableState.Never)]
 			public FSharpFunc<Api.Request, Api.ValidatedRequest> switchFunction;
-			internal ValidateStageWrapper(FSharpFunc<Api.Request, Api.ValidatedRequest> switchFunction)
+			internal BindV3SecurityStage(FSharpFunc<Api.Request, Api.ValidatedRequest> switchFunction)
 			{
 				this.switchFunction = switchFunction;
 			}
@@ -395,20 +395,20 @@ namespace Snmp
 			}
 		}
 		[Serializable]
-		internal class FilterStageSeed : FSharpFunc<Api.Request, Api.ValidatedRequest>
+		internal class ValidateEnabledStage : FSharpFunc<Api.Request, Api.ValidatedRequest>
 		{
-			internal FilterStageSeed() { }
+			internal ValidateEnabledStage() { }
 			public override Api.ValidatedRequest Invoke(Api.Request r)
 			{
 				return Api.ValidateEnabled(r);
 			}
 		}
 		[Serializable]
-		internal class FilterStageWrapper : FSharpFunc<Api.ValidatedRequest, Api.ValidatedRequest>
+		internal class BindEnabledStage : FSharpFunc<Api.ValidatedRequest, Api.ValidatedRequest>
 		{
 			[DebuggerBrowsable(DebuggerBrowsableState.Never)]
 			public FSharpFunc<Api.Request, Api.ValidatedRequest> switchFunction;
-			internal FilterStageWrapper(FSharpFunc<Api.Request, Api.ValidatedRequest> switchFunction)
+			internal BindEnabledStage(FSharpFunc<Api.Request, Api.ValidatedRequest> switchFunction)
 			{
 				this.switchFunction = switchFunction;
 			}
@@ -448,11 +448,11 @@ namespace Snmp
 			}
 		}
 		[Serializable]
-		internal class FilterBindStage : FSharpFunc<Api.ValidatedRequest, Api.ValidatedRequest>
+		internal class BindApiCallFilterStage : FSharpFunc<Api.ValidatedRequest, Api.ValidatedRequest>
 		{
 			[DebuggerBrowsable(DebuggerBrowsableState.Never)]
 			public FSharpFunc<Api.Request, Api.ValidatedRequest> switchFunction;
-			internal FilterBindStage(FSharpFunc<Api.Request, Api.ValidatedRequest> switchFunction)
+			internal BindApiCallFilterStage(FSharpFunc<Api.Request, Api.ValidatedRequest> switchFunction)
 			{
 				this.switchFunction = switchFunction;
 			}

@@ -339,20 +339,20 @@ namespace Snmp
         {
             // Builds the pipeline from closure objects so the result can be handed over as one
             // FSharpFunc.
-            FSharpFunc<Request, ValidatedRequest> passThrough = new PassThroughStage();
-            FSharpFunc<ValidatedRequest, ValidatedRequest> wrapGood = new WrapGoodStage(passThrough);
-            FSharpFunc<Request, ValidatedRequest> bound = new BindStage(wrapGood);
-            FSharpFunc<Request, ValidatedRequest> validateSeed = new ValidateStageSeed();
-            FSharpFunc<ValidatedRequest, ValidatedRequest> validateWrapper = new ValidateStageWrapper(validateSeed);
-            FSharpFunc<Request, ValidatedRequest> combined = new TwoTrackCombineStage(bound, validateWrapper);
-            FSharpFunc<Request, ValidatedRequest> filterSeed = new FilterStageSeed();
-            FSharpFunc<ValidatedRequest, ValidatedRequest> filterWrapper = new FilterStageWrapper(filterSeed);
-            FSharpFunc<Request, ValidatedRequest> switched = new TwoTrackSwitchStage(combined, filterWrapper);
+            FSharpFunc<Request, ValidatedRequest> validateOID = new ValidateOIDStage();
+            FSharpFunc<ValidatedRequest, ValidatedRequest> bindOID = new BindOIDStage(validateOID);
+            FSharpFunc<Request, ValidatedRequest> ipThenOID = new ValidateIPStage(bindOID);
+            FSharpFunc<Request, ValidatedRequest> validateV3Security = new ValidateV3SecurityStage();
+            FSharpFunc<ValidatedRequest, ValidatedRequest> bindV3Security = new BindV3SecurityStage(validateV3Security);
+            FSharpFunc<Request, ValidatedRequest> combined = new TwoTrackCombineStage(ipThenOID, bindV3Security);
+            FSharpFunc<Request, ValidatedRequest> validateEnabled = new ValidateEnabledStage();
+            FSharpFunc<ValidatedRequest, ValidatedRequest> bindEnabled = new BindEnabledStage(validateEnabled);
+            FSharpFunc<Request, ValidatedRequest> switched = new TwoTrackSwitchStage(combined, bindEnabled);
             FSharpFunc<Request, ValidatedRequest> apiCallStage = new ApiCallFilterStage(apiCallFilter);
-            FSharpFunc<ValidatedRequest, ValidatedRequest> filterBind = new FilterBindStage(apiCallStage);
+            FSharpFunc<ValidatedRequest, ValidatedRequest> bindApiCallFilter = new BindApiCallFilterStage(apiCallStage);
             // Stages are chained so that each one receives the previous result. The api call
             // filter runs last, so it only sees requests that passed the earlier checks.
-            return new ValidationPipeline(switched, filterBind);
+            return new ValidationPipeline(switched, bindApiCallFilter);
         }
 
         /// <summary>
