@@ -53,9 +53,9 @@ namespace Snmp
       /// <summary>
       /// Takes the send step from a (request id, send step) pair of the pending map.
       /// </summary>
-      public override FSharpAsync<Unit> Invoke(Tuple<int, FSharpAsync<Unit>> i)
+      public override FSharpAsync<Unit> Invoke(Tuple<int, FSharpAsync<Unit>> idAndSend)
     {
-      return i.Item2;
+      return idAndSend.Item2;
     }
 
     }
@@ -71,9 +71,9 @@ namespace Snmp
       /// <summary>
       /// Builds the Get message that carries the reply channel into the collector agent.
       /// </summary>
-      public override Api.CollectorMsg Invoke(FSharpAsyncReplyChannel<FSharpList<byte[]>> r)
+      public override Api.CollectorMsg Invoke(FSharpAsyncReplyChannel<FSharpList<byte[]>> replyChannel)
       {
-      return Api.CollectorMsg.NewGet(r);
+      return Api.CollectorMsg.NewGet(replyChannel);
      }
     }
     [Serializable]
@@ -87,9 +87,9 @@ namespace Snmp
   this.dec = dec;
 }
 
-      public override FSharpOption<Tuple<int, T>> Invoke(byte[] i)
+      public override FSharpOption<Tuple<int, T>> Invoke(byte[] packet)
     {
-      return dec.Invoke(i);
+      return dec.Invoke(packet);
     }
 
     }
@@ -103,9 +103,9 @@ namespace Snmp
   this.Key = key;
 }
       
-      public override bool Invoke(Tuple<int, T> y)
+      public override bool Invoke(Tuple<int, T> reply)
     {
-      return Key == y.Item1;
+      return Key == reply.Item1;
     }
 
     }
@@ -117,9 +117,9 @@ namespace Snmp
 {
 }
       
-      public override FSharpOption<Tuple<int, T>> Invoke(FSharpOption<Tuple<int, T>> x)
+      public override FSharpOption<Tuple<int, T>> Invoke(FSharpOption<Tuple<int, T>> reply)
     {
-      return x;
+      return reply;
     }
 
     }
@@ -129,20 +129,20 @@ namespace Snmp
     [Serializable]
     internal class NotAnsweredKeys<T> : OptimizedClosures.FSharpFunc<int, FSharpAsync<Unit>, bool>
     {
-      public FSharpList<FSharpOption<Tuple<int, T>>> res;
+      public FSharpList<FSharpOption<Tuple<int, T>>> decoded;
       
-      internal NotAnsweredKeys(FSharpList<FSharpOption<Tuple<int, T>>> res)
+      internal NotAnsweredKeys(FSharpList<FSharpOption<Tuple<int, T>>> decoded)
 {
-  this.res = res;
+  this.decoded = decoded;
 }
       
       /// <summary>
-      /// Keeps a pending entry only if no Some reply in res has key k. None entries are dropped
+      /// Keeps a pending entry only if no Some reply in decoded carries its id. None entries are dropped
       /// before the search.
       /// </summary>
-      public override bool Invoke(int k, FSharpAsync<Unit> t)
+      public override bool Invoke(int id, FSharpAsync<Unit> send)
     {
-      return !ListModule.Exists<Tuple<int, T>>(new Api.MatchesKey<T>(k), ListModule.Choose<FSharpOption<Tuple<int, T>>, Tuple<int, T>>(new Api.IdentityOption<T>(), res));
+      return !ListModule.Exists<Tuple<int, T>>(new Api.MatchesKey<T>(id), ListModule.Choose<FSharpOption<Tuple<int, T>>, Tuple<int, T>>(new Api.IdentityOption<T>(), decoded));
     }
 
     }
@@ -154,8 +154,8 @@ namespace Snmp
 {
 }
       
-      public override T Invoke(Tuple<int, T> i) {
-      return i.Item2;
+      public override T Invoke(Tuple<int, T> reply) {
+      return reply.Item2;
     }
 
     }
@@ -173,8 +173,8 @@ namespace Snmp
   this.Pending = pending;
 }
       
-      public override bool Invoke(Tuple<int, T> i) {
-      return Pending.ContainsKey(i.Item1);
+      public override bool Invoke(Tuple<int, T> reply) {
+      return Pending.ContainsKey(reply.Item1);
     }
 
     }
@@ -186,8 +186,8 @@ namespace Snmp
 {
 }
       
-      public override int Invoke(Tuple<int, T> i) {
-      return i.Item1;
+      public override int Invoke(Tuple<int, T> reply) {
+      return reply.Item1;
     }
 
     }
@@ -199,8 +199,8 @@ namespace Snmp
 {
 }
       
-      public override FSharpOption<Tuple<int, T>> Invoke(FSharpOption<Tuple<int, T>> x) {
-      return x;
+      public override FSharpOption<Tuple<int, T>> Invoke(FSharpOption<Tuple<int, T>> reply) {
+      return reply;
     }
 
     }
@@ -429,14 +429,14 @@ namespace Snmp
         
       }
 
-      public override bool Invoke(Api.Request i)
+      public override bool Invoke(Api.Request request)
       {
       // A v3 request can only be encoded with the agent's engine id, boots, time and message size.
       // EncodeRequest reads AgentEngineValue.Value unchecked, so v3 requests without it must be
       // filtered out first. Version 1 and 2c requests always pass.
-      if (i is Api.Request.V3Request)
+      if (request is Api.Request.V3Request)
       {
-        Api.Request.V3Request v3Request = (Api.Request.V3Request)i;
+        Api.Request.V3Request v3Request = (Api.Request.V3Request)request;
         Api.V3RequestData data = v3Request.item;
         // An F# option that is None shows up as null from C#.
         return data.AgentEngineValue != null;
@@ -456,9 +456,9 @@ namespace Snmp
         
       }
 
-      public override Api.Request Invoke(Api.ValidatedRequest i)
+      public override Api.Request Invoke(Api.ValidatedRequest validatedRequest)
       {
-      return Api.UnwrapRequest(i);
+      return Api.UnwrapRequest(validatedRequest);
     }
 
     }
@@ -471,10 +471,10 @@ namespace Snmp
         
       }
 
-      public override bool Invoke(Api.ValidatedRequest i)
+      public override bool Invoke(Api.ValidatedRequest validatedRequest)
       {
       // Only Bad requests are dropped. All other ValidatedRequest cases are kept.
-      return !(i is Api.ValidatedRequest.Bad);
+      return !(validatedRequest is Api.ValidatedRequest.Bad);
     }
 
     }
@@ -487,7 +487,7 @@ namespace Snmp
         
       }
 
-      public override byte[] Invoke(Api.Request i)
+      public override byte[] Invoke(Api.Request request)
       {
       Api.Request.V1Request v1Request;
       Api.V1RequestData v1Data;
@@ -500,36 +500,36 @@ namespace Snmp
       SnmpV3Packet v3Packet;
       // Anything that is neither V2 nor V3 is cast to V1. Any other Request case would throw
       // InvalidCastException here.
-      if (i is Api.Request.V2Request)
+      if (request is Api.Request.V2Request)
       {
-        v2Request = (Api.Request.V2Request)i;
+        v2Request = (Api.Request.V2Request)request;
         v2Data = v2Request.item;
         v2Packet = Api.createV2Packet(v2Data);
         v2Packet.Pdu.Type = PduType.Get;
-        v2Packet.Pdu.VbList.Add(Api.GetGoodRequestData(i).oidValue);
-        v2Packet.Pdu.RequestId = Api.GetRequestIdentity(i).idValue;
+        v2Packet.Pdu.VbList.Add(Api.GetGoodRequestData(request).oidValue);
+        v2Packet.Pdu.RequestId = Api.GetRequestIdentity(request).idValue;
         return v2Packet.encode();
       }
-      else if (!(i is Api.Request.V3Request))
+      else if (!(request is Api.Request.V3Request))
       {
-        v1Request = (Api.Request.V1Request)i;
+        v1Request = (Api.Request.V1Request)request;
         v1Data = v1Request.item;
         v1Packet = Api.createV1Packet(v1Data);
         v1Packet.Pdu.Type = PduType.Get;
-        v1Packet.Pdu.VbList.Add(Api.GetGoodRequestData(i).oidValue);
-        v1Packet.Pdu.RequestId = Api.GetRequestIdentity(i).idValue;
+        v1Packet.Pdu.VbList.Add(Api.GetGoodRequestData(request).oidValue);
+        v1Packet.Pdu.RequestId = Api.GetRequestIdentity(request).idValue;
         return v1Packet.encode();
       }
-      v3Request = (Api.Request.V3Request)i;
+      v3Request = (Api.Request.V3Request)request;
       v3Data = v3Request.item;
       v3Packet = Api.createV3Packet(v3Data);
       v3Packet.SetEngineTime(v3Data.AgentEngineValue.Value.engineBootsValue, v3Data.AgentEngineValue.Value.engineTimeValue);
       v3Packet.MaxMessageSize = v3Data.AgentEngineValue.Value.engineSizeValue;
       v3Packet.ScopedPdu.Type = PduType.Get;
-      v3Packet.ScopedPdu.VbList.Add(Api.GetGoodRequestData(i).oidValue);
+      v3Packet.ScopedPdu.VbList.Add(Api.GetGoodRequestData(request).oidValue);
       // The message id and the PDU request id both take the request id.
-      v3Packet.MessageId = Api.GetRequestIdentity(i).idValue;
-      v3Packet.Pdu.RequestId = Api.GetRequestIdentity(i).idValue;
+      v3Packet.MessageId = Api.GetRequestIdentity(request).idValue;
+      v3Packet.Pdu.RequestId = Api.GetRequestIdentity(request).idValue;
       v3Packet.USM.EngineId.Set(v3Data.AgentEngineValue.Value.engineIdValue.ToArray());
       // The context engine id is copied from the engine id just set, so the two are the same.
       v3Packet.ScopedPdu.ContextEngineId.Set(v3Packet.USM.EngineId.ToArray());
@@ -556,8 +556,8 @@ namespace Snmp
       /// <summary>
       /// True for the request whose id equals id.
       /// </summary>
-      public override bool Invoke(Api.Request i) {
-      return Api.GetRequestIdentity(i).idValue == id;
+      public override bool Invoke(Api.Request request) {
+      return Api.GetRequestIdentity(request).idValue == id;
     }
 
     }

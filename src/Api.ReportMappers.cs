@@ -21,9 +21,9 @@ namespace Snmp
           this.toCSharpList = toCSharpList;
       }
 
-      public override SnmpGroupStruct Invoke(Tuple<int, IEnumerable<Tuple<int, IEnumerable<Tuple<ValidatedRequest, FSharpOption<SnmpPacket>, FSharpOption<Evaluation.EvaluationResult>>>>>> k) {
+      public override SnmpGroupStruct Invoke(Tuple<int, IEnumerable<Tuple<int, IEnumerable<Tuple<ValidatedRequest, FSharpOption<SnmpPacket>, FSharpOption<Evaluation.EvaluationResult>>>>>> groupResults) {
           var group = new SnmpGroupStruct();
-          var deviceRequests = k.Item2;
+          var deviceRequests = groupResults.Item2;
           // Seq.map is lazy, so DeviceStructMapper runs only when ToList enumerates below. That
           // happens before Devices is assigned, and each device mapper already holds this same
           // group instance.
@@ -57,8 +57,8 @@ namespace Snmp
           this.group = group;
       }
 
-      public override SnmpDeviceStruct Invoke(Tuple<int, IEnumerable<Tuple<ValidatedRequest, FSharpOption<SnmpPacket>, FSharpOption<Evaluation.EvaluationResult>>>> k) {
-          var results = Microsoft.FSharp.Collections.SeqModule.ToList<Tuple<ValidatedRequest, FSharpOption<SnmpPacket>, FSharpOption<Evaluation.EvaluationResult>>>(k.Item2);
+      public override SnmpDeviceStruct Invoke(Tuple<int, IEnumerable<Tuple<ValidatedRequest, FSharpOption<SnmpPacket>, FSharpOption<Evaluation.EvaluationResult>>>> deviceResults) {
+          var results = Microsoft.FSharp.Collections.SeqModule.ToList<Tuple<ValidatedRequest, FSharpOption<SnmpPacket>, FSharpOption<Evaluation.EvaluationResult>>>(deviceResults.Item2);
           // Every request of a device carries the same device fields.
           var identity = Snmp.Api.GetRequestIdentity(Snmp.Api.GetRequest(results.Head.Item1));
           var device = new SnmpDeviceStruct();
@@ -89,20 +89,20 @@ namespace Snmp
           this.device = device;
       }
 
-      public override FSharpOption<SnmpMonitorStruct> Invoke(Tuple<ValidatedRequest, FSharpOption<SnmpPacket>, FSharpOption<Evaluation.EvaluationResult>> i) {
-          var request = Snmp.Api.GetRequest(i.Item1);
+      public override FSharpOption<SnmpMonitorStruct> Invoke(Tuple<ValidatedRequest, FSharpOption<SnmpPacket>, FSharpOption<Evaluation.EvaluationResult>> result) {
+          var request = Snmp.Api.GetRequest(result.Item1);
           var data = Snmp.Api.GetRequestData(request);
           if (data == null) {
               return null;
           }
           if (request.IsV3Request) {
-              return Snmp.Api.applyV3Settings(device, i, request, null);
+              return Snmp.Api.applyV3Settings(device, result, request, null);
           }
           var community = request.IsV2Request ? ((Request.V2Request)request).item.CommunityValue : ((Request.V1Request)request).item.CommunityValue;
           if (community != null) {
               device.Community = community.Value;
           }
-          return Snmp.Api.buildMonitorStruct(data, i.Item2, i.Item3, null);
+          return Snmp.Api.buildMonitorStruct(data, result.Item2, result.Item3, null);
       }
     }
 
@@ -113,44 +113,44 @@ namespace Snmp
     [global::System.Serializable]
     internal class EvaluateResultClosure : FSharpFunc<Tuple<ValidatedRequest, FSharpOption<SnmpPacket>>, Tuple<ValidatedRequest, FSharpOption<SnmpPacket>, FSharpOption<Evaluation.EvaluationResult>>> {
 
-      public override Tuple<ValidatedRequest, FSharpOption<SnmpPacket>, FSharpOption<Evaluation.EvaluationResult>> Invoke(Tuple<ValidatedRequest, FSharpOption<SnmpPacket>> i) {
-          if (i.Item1.IsGood && i.Item2 != null) {
-              var request = Snmp.Api.GetRequest(i.Item1);
+      public override Tuple<ValidatedRequest, FSharpOption<SnmpPacket>, FSharpOption<Evaluation.EvaluationResult>> Invoke(Tuple<ValidatedRequest, FSharpOption<SnmpPacket>> reading) {
+          if (reading.Item1.IsGood && reading.Item2 != null) {
+              var request = Snmp.Api.GetRequest(reading.Item1);
               var data = Snmp.Api.GetRequestData(request);
               if (data != null && data.Value.ruleEnabledValue) {
-                  return Snmp.Api.evaluateResult(i, request, i.Item2.Value, null);
+                  return Snmp.Api.evaluateResult(reading, request, reading.Item2.Value, null);
               }
           }
-          return new Tuple<ValidatedRequest, FSharpOption<SnmpPacket>, FSharpOption<Evaluation.EvaluationResult>>(i.Item1, i.Item2, null);
+          return new Tuple<ValidatedRequest, FSharpOption<SnmpPacket>, FSharpOption<Evaluation.EvaluationResult>>(reading.Item1, reading.Item2, null);
       }
     }
 
     [global::System.Serializable]
     internal class DeviceIdSelector : FSharpFunc<Tuple<Snmp.Api.ValidatedRequest, Microsoft.FSharp.Core.FSharpOption<SnmpSharpNet.SnmpPacket>, Microsoft.FSharp.Core.FSharpOption<Snmp.Evaluation.EvaluationResult>>, int> {
       
-      public override int Invoke(Tuple<ValidatedRequest, FSharpOption<SnmpPacket>, FSharpOption<Evaluation.EvaluationResult>> s) {
+      public override int Invoke(Tuple<ValidatedRequest, FSharpOption<SnmpPacket>, FSharpOption<Evaluation.EvaluationResult>> result) {
           // The key is the device id, not the group id, so each bucket holds one device's
           // requests.
-          return Snmp.Api.GetRequestIdentity(Snmp.Api.GetRequest(s.Item1)).deviceIdValue;
+          return Snmp.Api.GetRequestIdentity(Snmp.Api.GetRequest(result.Item1)).deviceIdValue;
       }
     }
     
     [global::System.Serializable]
     internal class GroupRequestsByDevice : FSharpFunc<Tuple<int, IEnumerable<Tuple<ValidatedRequest, FSharpOption<SnmpPacket>, FSharpOption<Evaluation.EvaluationResult>>>>, Tuple<int, IEnumerable<Tuple<int, IEnumerable<Tuple<ValidatedRequest, FSharpOption<SnmpPacket>, FSharpOption<Evaluation.EvaluationResult>>>>>>> {
       
-      public override Tuple<int, IEnumerable<Tuple<int, IEnumerable<Tuple<ValidatedRequest, FSharpOption<SnmpPacket>, FSharpOption<Evaluation.EvaluationResult>>>>>> Invoke(Tuple<int, IEnumerable<Tuple<ValidatedRequest, FSharpOption<SnmpPacket>, FSharpOption<Evaluation.EvaluationResult>>>> k) {
-          var requests = k.Item2;
+      public override Tuple<int, IEnumerable<Tuple<int, IEnumerable<Tuple<ValidatedRequest, FSharpOption<SnmpPacket>, FSharpOption<Evaluation.EvaluationResult>>>>>> Invoke(Tuple<int, IEnumerable<Tuple<ValidatedRequest, FSharpOption<SnmpPacket>, FSharpOption<Evaluation.EvaluationResult>>>> groupResults) {
+          var requests = groupResults.Item2;
           // Keeps the outer key from Item1 and regroups only the inner sequence by device. The
           // result is a group key paired with one sequence per device id.
-          return new Tuple<int, IEnumerable<Tuple<int, IEnumerable<Tuple<ValidatedRequest, FSharpOption<SnmpPacket>, FSharpOption<Evaluation.EvaluationResult>>>>>>(k.Item1, Microsoft.FSharp.Collections.SeqModule.GroupBy<Tuple<ValidatedRequest, FSharpOption<SnmpPacket>, FSharpOption<Evaluation.EvaluationResult>>, int>(new Snmp.Api.DeviceIdSelector(), requests));
+          return new Tuple<int, IEnumerable<Tuple<int, IEnumerable<Tuple<ValidatedRequest, FSharpOption<SnmpPacket>, FSharpOption<Evaluation.EvaluationResult>>>>>>(groupResults.Item1, Microsoft.FSharp.Collections.SeqModule.GroupBy<Tuple<ValidatedRequest, FSharpOption<SnmpPacket>, FSharpOption<Evaluation.EvaluationResult>>, int>(new Snmp.Api.DeviceIdSelector(), requests));
       }
     }
     
     [global::System.Serializable]
     internal class GroupIdSelector : FSharpFunc<Tuple<ValidatedRequest, FSharpOption<SnmpPacket>, FSharpOption<Evaluation.EvaluationResult>>, int> {
       
-      public override int Invoke(Tuple<ValidatedRequest, FSharpOption<SnmpPacket>, FSharpOption<Evaluation.EvaluationResult>> k) {
-          var request = k.Item1;
+      public override int Invoke(Tuple<ValidatedRequest, FSharpOption<SnmpPacket>, FSharpOption<Evaluation.EvaluationResult>> result) {
+          var request = result.Item1;
           // The key is the group id. DeviceIdSelector keys by device id instead.
           return Snmp.Api.GetRequestIdentity(Snmp.Api.GetRequest(request)).groupIdValue;
       }

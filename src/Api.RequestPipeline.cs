@@ -110,12 +110,12 @@ namespace Snmp
 				this.groupIndex = groupIndex;
 				this.deviceIndex = deviceIndex;
 			}
-			public override IEnumerable<Api.Request> Invoke(SnmpMonitorStruct snmp)
+			public override IEnumerable<Api.Request> Invoke(SnmpMonitorStruct monitor)
 			{
 				Api.IdInfo idInfo = Api.createIdInfo(groupIndex, deviceIndex, document.Groups[groupIndex], document.Groups[groupIndex].Devices[deviceIndex]);
 				// The rule's DontEvaluate flag is negated here, so MonitorData holds "evaluate"
 				// rather than "don't evaluate".
-				Api.MonitorData monitorData = new Api.MonitorData(snmp.OID, snmp.Name, snmp.Rule.AlertIf, snmp.Rule.Description, !snmp.Rule.DontEvaluate);
+				Api.MonitorData monitorData = new Api.MonitorData(monitor.OID, monitor.Name, monitor.Rule.AlertIf, monitor.Rule.Description, !monitor.Rule.DontEvaluate);
 				SnmpVersion version = document.Groups[groupIndex].Devices[deviceIndex].SnmpVersion;
 				switch (version)
 				{
@@ -167,7 +167,7 @@ namespace Snmp
 				// Monitor order is kept, so requests come out in the order the monitors appear in
 				// the document.
 				FSharpFunc<SnmpMonitorStruct, IEnumerable<Api.Request>> monitorRequests = new Api.MonitorRequests(document, groupIndex, deviceIndex);
-				IEnumerable<SnmpMonitorStruct> monitors = (IEnumerable<SnmpMonitorStruct>)document.Groups[groupIndex].Devices[deviceIndex].Monitors;
+				IEnumerable<SnmpMonitorStruct> monitors = document.Groups[groupIndex].Devices[deviceIndex].Monitors;
 				return SeqModule.Concat<IEnumerable<Api.Request>, Api.Request>(SeqModule.Map<SnmpMonitorStruct, IEnumerable<Api.Request>>(monitorRequests, monitors));
 			}
 		}
@@ -302,9 +302,9 @@ namespace Snmp
 		internal class MonitorDataExtractor : FSharpFunc<Api.ValidatedRequest, FSharpOption<Api.MonitorData>>
 		{
 			internal MonitorDataExtractor() { }
-			public override FSharpOption<Api.MonitorData> Invoke(Api.ValidatedRequest x)
+			public override FSharpOption<Api.MonitorData> Invoke(Api.ValidatedRequest validatedRequest)
 			{
-				return Api.GetRequestData(Api.GetRequest(x));
+				return Api.GetRequestData(Api.GetRequest(validatedRequest));
 			}
 		}
 		[Serializable]
@@ -342,9 +342,9 @@ namespace Snmp
 			{
 				this.nextStep = nextStep;
 			}
-			public override Api.ValidatedRequest Invoke(Api.Request x)
+			public override Api.ValidatedRequest Invoke(Api.Request request)
 			{
-				return this.nextStep.Invoke(Api.ValidateIP(x));
+				return this.nextStep.Invoke(Api.ValidateIP(request));
 			}
 		}
 		[Serializable]
@@ -389,9 +389,9 @@ namespace Snmp
 			/// <summary>
 			/// Each stage receives whatever the previous stage returned.
 			/// </summary>
-			public override Api.ValidatedRequest Invoke(Api.Request x)
+			public override Api.ValidatedRequest Invoke(Api.Request request)
 			{
-				return this.second.Invoke(this.first.Invoke(x));
+				return this.second.Invoke(this.first.Invoke(request));
 			}
 		}
 		[Serializable]
@@ -429,9 +429,9 @@ namespace Snmp
 				this.first = first;
 				this.second = second;
 			}
-			public override Api.ValidatedRequest Invoke(Api.Request x)
+			public override Api.ValidatedRequest Invoke(Api.Request request)
 			{
-				return this.second.Invoke(this.first.Invoke(x));
+				return this.second.Invoke(this.first.Invoke(request));
 			}
 		}
 		[Serializable]
@@ -476,9 +476,9 @@ namespace Snmp
 				this.first = first;
 				this.second = second;
 			}
-			public override Api.ValidatedRequest Invoke(Api.Request x)
+			public override Api.ValidatedRequest Invoke(Api.Request request)
 			{
-				return this.second.Invoke(this.first.Invoke(x));
+				return this.second.Invoke(this.first.Invoke(request));
 			}
 		}
 		[Serializable]
@@ -547,29 +547,28 @@ namespace Snmp
 			/// V1Request, so a request must be one of these three cases. A new field added to
 			/// IdInfo must be copied in all three branches.
 			/// </summary>
-			public override Api.Request Invoke(int i, Api.Request t)
+			public override Api.Request Invoke(int index, Api.Request request)
 			{
-				Api.Request request = t;
 				if (!(request is Api.Request.V2Request))
 				{
 					if (request is Api.Request.V3Request)
 					{
-						Api.Request.V3Request v3Request = (Api.Request.V3Request)t;
+						Api.Request.V3Request v3Request = (Api.Request.V3Request)request;
 						Api.V3RequestData v3Data = v3Request.item;
 						Api.IdInfo v3IdInfo = v3Data.IdInfoValue;
 						// Context, security data and agent engine value are carried over
 						// unchanged; only the id changes.
-						return Api.Request.NewV3Request(new Api.V3RequestData(new Api.IdInfo(i + 1, v3IdInfo.groupIdValue, v3IdInfo.deviceIdValue, v3IdInfo.groupNameValue, v3IdInfo.deviceDescValue, v3IdInfo.deviceEnabledValue, v3IdInfo.ipValue, v3IdInfo.versionValue, v3IdInfo.platformDeviceUidValue, v3IdInfo.platformMonitorUidValue, v3IdInfo.sendsEmailValue, v3IdInfo.createsTicketValue, v3IdInfo.severityValue), v3Data.MonitorDataValue, v3Data.ContextValue, v3Data.SecurityValue, v3Data.AgentEngineValue));
+						return Api.Request.NewV3Request(new Api.V3RequestData(new Api.IdInfo(index + 1, v3IdInfo.groupIdValue, v3IdInfo.deviceIdValue, v3IdInfo.groupNameValue, v3IdInfo.deviceDescValue, v3IdInfo.deviceEnabledValue, v3IdInfo.ipValue, v3IdInfo.versionValue, v3IdInfo.platformDeviceUidValue, v3IdInfo.platformMonitorUidValue, v3IdInfo.sendsEmailValue, v3IdInfo.createsTicketValue, v3IdInfo.severityValue), v3Data.MonitorDataValue, v3Data.ContextValue, v3Data.SecurityValue, v3Data.AgentEngineValue));
 					}
-					Api.Request.V1Request v1Request = (Api.Request.V1Request)t;
+					Api.Request.V1Request v1Request = (Api.Request.V1Request)request;
 					Api.V1RequestData v1Data = v1Request.item;
 					Api.IdInfo v1IdInfo = v1Data.IdInfoValue;
-					return Api.Request.NewV1Request(new Api.V1RequestData(new Api.IdInfo(i + 1, v1IdInfo.groupIdValue, v1IdInfo.deviceIdValue, v1IdInfo.groupNameValue, v1IdInfo.deviceDescValue, v1IdInfo.deviceEnabledValue, v1IdInfo.ipValue, v1IdInfo.versionValue, v1IdInfo.platformDeviceUidValue, v1IdInfo.platformMonitorUidValue, v1IdInfo.sendsEmailValue, v1IdInfo.createsTicketValue, v1IdInfo.severityValue), v1Data.MonitorDataValue, v1Data.CommunityValue));
+					return Api.Request.NewV1Request(new Api.V1RequestData(new Api.IdInfo(index + 1, v1IdInfo.groupIdValue, v1IdInfo.deviceIdValue, v1IdInfo.groupNameValue, v1IdInfo.deviceDescValue, v1IdInfo.deviceEnabledValue, v1IdInfo.ipValue, v1IdInfo.versionValue, v1IdInfo.platformDeviceUidValue, v1IdInfo.platformMonitorUidValue, v1IdInfo.sendsEmailValue, v1IdInfo.createsTicketValue, v1IdInfo.severityValue), v1Data.MonitorDataValue, v1Data.CommunityValue));
 				}
-				Api.Request.V2Request v2Request = (Api.Request.V2Request)t;
+				Api.Request.V2Request v2Request = (Api.Request.V2Request)request;
 				Api.V2RequestData v2Data = v2Request.item;
 				Api.IdInfo v2IdInfo = v2Data.IdInfoValue;
-				return Api.Request.NewV2Request(new Api.V2RequestData(new Api.IdInfo(i + 1, v2IdInfo.groupIdValue, v2IdInfo.deviceIdValue, v2IdInfo.groupNameValue, v2IdInfo.deviceDescValue, v2IdInfo.deviceEnabledValue, v2IdInfo.ipValue, v2IdInfo.versionValue, v2IdInfo.platformDeviceUidValue, v2IdInfo.platformMonitorUidValue, v2IdInfo.sendsEmailValue, v2IdInfo.createsTicketValue, v2IdInfo.severityValue), v2Data.MonitorDataValue, v2Data.CommunityValue));
+				return Api.Request.NewV2Request(new Api.V2RequestData(new Api.IdInfo(index + 1, v2IdInfo.groupIdValue, v2IdInfo.deviceIdValue, v2IdInfo.groupNameValue, v2IdInfo.deviceDescValue, v2IdInfo.deviceEnabledValue, v2IdInfo.ipValue, v2IdInfo.versionValue, v2IdInfo.platformDeviceUidValue, v2IdInfo.platformMonitorUidValue, v2IdInfo.sendsEmailValue, v2IdInfo.createsTicketValue, v2IdInfo.severityValue), v2Data.MonitorDataValue, v2Data.CommunityValue));
 			}
 		}
 		/// <summary>

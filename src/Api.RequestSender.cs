@@ -31,14 +31,14 @@ namespace Snmp
       /// Maps a request to its id and a send async. Nothing is sent here; the datagram goes out
       /// only when the caller runs the async.
       /// </summary>
-      public override Tuple<int, FSharpAsync<Unit>> Invoke(Api.Request i)
+      public override Tuple<int, FSharpAsync<Unit>> Invoke(Api.Request request)
       {
-        int requestId = Api.GetRequestIdentity(i).idValue;
+        int requestId = Api.GetRequestIdentity(request).idValue;
         UdpClient client = this.udp;
-        byte[] payload = this.Encoder.Invoke(i);
+        byte[] payload = this.Encoder.Invoke(request);
         // IPAddress.Parse accepts only literal addresses and throws on other text. That throw
         // happens right here, outside the TryWith, so it reaches the caller.
-        string address = Api.GetRequestIdentity(i).ipValue;
+        string address = Api.GetRequestIdentity(request).ipValue;
         // The destination port is always 161.
         return new Tuple<int, FSharpAsync<Unit>>(requestId, FSharpAsync.Ignore<Unit>(Api.SendDatagramAsync(client, payload, new IPEndPoint(IPAddress.Parse(address), 161))));
       }

@@ -19,18 +19,18 @@ namespace Snmp
         [Serializable]
         internal class ValidatedRequestId : FSharpFunc<ValidatedRequest, int>
         {
-            public override int Invoke(ValidatedRequest i)
+            public override int Invoke(ValidatedRequest validatedRequest)
             {
-                return GetRequestIdentity(GetRequest(i)).idValue;
+                return GetRequestIdentity(GetRequest(validatedRequest)).idValue;
             }
         }
 
         [Serializable]
         internal class PacketRequestId : FSharpFunc<SnmpPacket, int>
         {
-            public override int Invoke(SnmpPacket p)
+            public override int Invoke(SnmpPacket packet)
             {
-                return p.Pdu.RequestId;
+                return packet.Pdu.RequestId;
             }
         }
 
@@ -45,22 +45,22 @@ namespace Snmp
             {
                 this.valid = valid;
             }
-            public override FSharpOption<Tuple<int, SnmpPacket>> Invoke(byte[] i)
+            public override FSharpOption<Tuple<int, SnmpPacket>> Invoke(byte[] bytes)
             {
                 SnmpPacket packet;
-                if (TryDecode(new SnmpV2Packet(null), i, out packet) || TryDecode(new SnmpV1Packet(null), i, out packet))
+                if (TryDecode(new SnmpV2Packet(null), bytes, out packet) || TryDecode(new SnmpV1Packet(null), bytes, out packet))
                 {
                     return FSharpOption<Tuple<int, SnmpPacket>>.Some(new Tuple<int, SnmpPacket>(packet.Pdu.RequestId, packet));
                 }
-                return MatchResponse(valid, i, null);
+                return MatchResponse(valid, bytes, null);
             }
             // A packet of another version fails to decode.
-            static bool TryDecode(SnmpPacket p, byte[] i, out SnmpPacket packet)
+            static bool TryDecode(SnmpPacket p, byte[] bytes, out SnmpPacket packet)
             {
                 packet = p;
                 try
                 {
-                    p.decode(i, i.Length);
+                    p.decode(bytes, bytes.Length);
                     return true;
                 }
                 catch (Exception)
@@ -132,12 +132,12 @@ namespace Snmp
         [Serializable]
         internal class DecodeDiscovery : FSharpFunc<byte[], FSharpOption<Tuple<int, Tuple<int, V3AgentEngineData>>>>
         {
-            public override FSharpOption<Tuple<int, Tuple<int, V3AgentEngineData>>> Invoke(byte[] i)
+            public override FSharpOption<Tuple<int, Tuple<int, V3AgentEngineData>>> Invoke(byte[] bytes)
             {
                 SnmpV3Packet v3Packet = new SnmpV3Packet();
                 try
                 {
-                    v3Packet.decode(i, i.Length);
+                    v3Packet.decode(bytes, bytes.Length);
                 }
                 catch (Exception)
                 {
@@ -152,9 +152,9 @@ namespace Snmp
         [Serializable]
         internal class EngineRequestId : FSharpFunc<Tuple<int, V3AgentEngineData>, int>
         {
-            public override int Invoke(Tuple<int, V3AgentEngineData> i)
+            public override int Invoke(Tuple<int, V3AgentEngineData> engine)
             {
-                return i.Item1;
+                return engine.Item1;
             }
         }
 
@@ -165,15 +165,15 @@ namespace Snmp
         [Serializable]
         internal class ApplyEngine : FSharpFunc<Tuple<ValidatedRequest, FSharpOption<Tuple<int, V3AgentEngineData>>>, ValidatedRequest>
         {
-            public override ValidatedRequest Invoke(Tuple<ValidatedRequest, FSharpOption<Tuple<int, V3AgentEngineData>>> i)
+            public override ValidatedRequest Invoke(Tuple<ValidatedRequest, FSharpOption<Tuple<int, V3AgentEngineData>>> requestAndEngine)
             {
                 // Only Good v3 requests were sent, so only they can have found an engine.
-                if (i.Item2 != null)
+                if (requestAndEngine.Item2 != null)
                 {
-                    V3RequestData d = ((Request.V3Request)GetRequest(i.Item1)).item;
-                    return ValidatedRequest.NewGood(Request.NewV3Request(new V3RequestData(d.IdInfoValue, d.MonitorDataValue, d.ContextValue, d.SecurityValue, FSharpOption<V3AgentEngineData>.Some(i.Item2.Value.Item2))));
+                    V3RequestData v3RequestData = ((Request.V3Request)GetRequest(requestAndEngine.Item1)).item;
+                    return ValidatedRequest.NewGood(Request.NewV3Request(new V3RequestData(v3RequestData.IdInfoValue, v3RequestData.MonitorDataValue, v3RequestData.ContextValue, v3RequestData.SecurityValue, FSharpOption<V3AgentEngineData>.Some(requestAndEngine.Item2.Value.Item2))));
                 }
-                return i.Item1;
+                return requestAndEngine.Item1;
             }
         }
 
