@@ -153,12 +153,10 @@ namespace Snmp
       {
         [DebuggerNonUserCode] get
         {
-          Api.CollectorMsg collectorMsg = this;
-
           int tag;
           // Only Get reports 1. Every other instance reports 0, so Tag and IsAdd agree for the two
           // cases shown.
-          if (collectorMsg is Api.CollectorMsg.Get)
+          if (this is Api.CollectorMsg.Get)
           {
             tag = 1;
           }
@@ -182,26 +180,25 @@ namespace Snmp
       {
         if (this != null)
         {
-          Api.CollectorMsg collectorMsg1 = this;
-          int num;
+          int hash;
 
-          // The seed is the case tag, mixed with the field hash. For Add, num is 0, so both shifts
-          // give 0 and the result is the packet hash plus -1640531527. For Get, num is 1, so
+          // The seed is the case tag, mixed with the field hash. For Add, hash is 0, so both shifts
+          // give 0 and the result is the packet hash plus -1640531527. For Get, hash is 1, so
           // (1<<6)+(1>>2) is 64 and the result is the channel hash plus 64 plus -1640531527. The
           // sum wraps on overflow because the arithmetic is unchecked.
-          if (collectorMsg1 is Api.CollectorMsg.Add)
+          if (this is Api.CollectorMsg.Add)
           {
-            Api.CollectorMsg.Add add = (Api.CollectorMsg.Add) collectorMsg1;
-            num = 0;
-            num = -1640531527 + (LanguagePrimitives.HashCompare.GenericHashWithComparerIntrinsic<byte[]>(comp, add.item) + ((num << 6) + (num >> 2)));
+            Api.CollectorMsg.Add add = (Api.CollectorMsg.Add) this;
+            hash = 0;
+            hash = -1640531527 + (LanguagePrimitives.HashCompare.GenericHashWithComparerIntrinsic<byte[]>(comp, add.item) + ((hash << 6) + (hash >> 2)));
           }
           else
           {
-            Api.CollectorMsg.Get get = (Api.CollectorMsg.Get) collectorMsg1;
-            num = 1;
-            num = -1640531527 + (LanguagePrimitives.HashCompare.GenericHashWithComparerIntrinsic<Microsoft.FSharp.Control.FSharpAsyncReplyChannel<FSharpList<byte[]>>>(comp, get.item) + ((num << 6) + (num >> 2)));
+            Api.CollectorMsg.Get get = (Api.CollectorMsg.Get) this;
+            hash = 1;
+            hash = -1640531527 + (LanguagePrimitives.HashCompare.GenericHashWithComparerIntrinsic<Microsoft.FSharp.Control.FSharpAsyncReplyChannel<FSharpList<byte[]>>>(comp, get.item) + ((hash << 6) + (hash >> 2)));
           }
-          return num;
+          return hash;
         }
         else
         {
@@ -224,44 +221,40 @@ namespace Snmp
       {
         if (this != null)
         {
-          Api.CollectorMsg collectorMsg2 = obj as Api.CollectorMsg;
-          if (collectorMsg2 != null)
+          Api.CollectorMsg other = obj as Api.CollectorMsg;
+          if (other != null)
           {
-            Api.CollectorMsg collectorMsg1 = this;
-
-            int tag1;
-            if (collectorMsg1 is Api.CollectorMsg.Get)
+            int thisTag;
+            if (this is Api.CollectorMsg.Get)
             {
-              tag1 = 1;
+              thisTag = 1;
             }
             else
             {
-              tag1 = 0;
+              thisTag = 0;
             }
-            Api.CollectorMsg collectorMsg3 = collectorMsg2;
-
-            int tag2;
-            if (collectorMsg3 is Api.CollectorMsg.Get)
+            int otherTag;
+            if (other is Api.CollectorMsg.Get)
             {
-              tag2 = 1;
+              otherTag = 1;
             }
             else
             {
-              tag2 = 0;
+              otherTag = 0;
             }
             // The tags are compared first, so the casts below always match the case.
-            if (tag1 == tag2)
+            if (thisTag == otherTag)
             {
               if (this is Api.CollectorMsg.Add)
               {
                 Api.CollectorMsg.Add add1 = (Api.CollectorMsg.Add) this;
-                Api.CollectorMsg.Add add2 = (Api.CollectorMsg.Add) collectorMsg2;
+                Api.CollectorMsg.Add add2 = (Api.CollectorMsg.Add) other;
                 return LanguagePrimitives.HashCompare.GenericEqualityWithComparerIntrinsic<byte[]>(comp, add1.item, add2.item);
               }
               else
               {
                 Api.CollectorMsg.Get get1 = (Api.CollectorMsg.Get) this;
-                Api.CollectorMsg.Get get2 = (Api.CollectorMsg.Get) collectorMsg2;
+                Api.CollectorMsg.Get get2 = (Api.CollectorMsg.Get) other;
                 return LanguagePrimitives.HashCompare.GenericEqualityWithComparerIntrinsic<FSharpAsyncReplyChannel<FSharpList<byte[]>>>(comp, get1.item, get2.item);
               }
             }
@@ -291,29 +284,25 @@ namespace Snmp
         {
           if (obj != null)
           {
-            Api.CollectorMsg collectorMsg1 = this;
-
-            int tag1;
-            if (collectorMsg1 is Api.CollectorMsg.Get)
+            int thisTag;
+            if (this is Api.CollectorMsg.Get)
             {
-              tag1 = 1;
+              thisTag = 1;
             }
             else
             {
-              tag1 = 0;
+              thisTag = 0;
             }
-            Api.CollectorMsg collectorMsg2 = obj;
-
-            int tag2;
-            if (collectorMsg2 is Api.CollectorMsg.Get)
+            int otherTag;
+            if (obj is Api.CollectorMsg.Get)
             {
-              tag2 = 1;
+              otherTag = 1;
             }
             else
             {
-              tag2 = 0;
+              otherTag = 0;
             }
-            if (tag1 == tag2)
+            if (thisTag == otherTag)
             {
               if (this is Api.CollectorMsg.Add)
               {

@@ -19,24 +19,23 @@ namespace Snmp
                 // null reference; the hash is then 0.
                 if (this != null)
                 {
-                    int num = 0;
-                    V3Username v3Username = this;
-                    string text = v3Username.item;
-                    int num3;
-                    if (text != null)
+                    int hash = 0;
+                    string userName = this.item;
+                    int userNameHash;
+                    if (userName != null)
                     {
-                        num3 = text.GetHashCode();
+                        userNameHash = userName.GetHashCode();
                     }
                     else
                     {
-                        num3 = 0;
+                        userNameHash = 0;
                     }
-                    // With num still 0 the shifts add nothing, so the result is the string hash
+                    // With hash still 0 the shifts add nothing, so the result is the string hash
                     // minus 1640531527. A null user name hashes to -1640531527. The sum wraps on
                     // overflow in the default unchecked context. Example: a string hash of 100
                     // gives -1640531427. The comp argument is not consulted.
-                    num = -1640531527 + (num3 + ((num << 6) + (num >> 2)));
-                    return num;
+                    hash = -1640531527 + (userNameHash + ((hash << 6) + (hash >> 2)));
+                    return hash;
                 }
                 return 0;
             }
@@ -57,9 +56,7 @@ namespace Snmp
                     V3Username v3Username = obj as V3Username;
                     if (v3Username != null)
                     {
-                        V3Username v3Username2 = this;
-                        V3Username v3Username3 = v3Username;
-                        return string.Equals(v3Username2.item, v3Username3.item);
+                        return string.Equals(this.item, v3Username.item);
                     }
                     else
                     {
@@ -78,9 +75,7 @@ namespace Snmp
                 {
                     if (obj != null)
                     {
-                        V3Username v3Username = this;
-                        V3Username v3Username2 = obj;
-                        return string.Equals(v3Username.item, v3Username2.item);
+                        return string.Equals(this.item, obj.item);
                     }
                     else
                     {
@@ -164,18 +159,15 @@ namespace Snmp
 
             public int CompareTo(V3Password obj)
             {
-                V3Password v3Password = this;
-                if (v3Password != null)
+                if (this != null)
                 {
                     if (obj != null)
                     {
-                        V3Password v3Password2 = this;
-                        V3Password v3Password3 = obj;
                         // Ordinal comparison by UTF-16 code units, independent of culture. A null
                         // item on either side sorts before any non-null string. A result of 0
                         // agrees with string.Equals in Equals, which is also ordinal and
                         // case-sensitive.
-                        return string.CompareOrdinal(v3Password2.item, v3Password3.item);
+                        return string.CompareOrdinal(this.item, obj.item);
                     }
                     else
                     {
@@ -207,21 +199,18 @@ namespace Snmp
                 // never consulted, so ordering is always ordinal on the string.
                 if ((v3Password = (V3Password)obj) != null)
                 {
-                    V3Password v3Password2 = this;
-                    if (v3Password2 != null)
+                    if (this != null)
                     {
-                        if ((V3Password)obj != null)
+                        if (v3Password != null)
                         {
-                            V3Password v3Password3 = this;
-                            V3Password v3Password4 = v3Password;
-                            return string.CompareOrdinal(v3Password3.item, v3Password4.item);
+                            return string.CompareOrdinal(this.item, v3Password.item);
                         }
                         else
                         {
                             return 1;
                         }
                     }
-                    else if ((V3Password)obj != null)
+                    else if (v3Password != null)
                     {
                         return -1;
                     }
@@ -240,20 +229,19 @@ namespace Snmp
             {
                 if (this != null)
                 {
-                    int num = 0;
-                    V3Password v3Password = this;
-                    string text = v3Password.item;
-                    int num3;
-                    if (text != null)
+                    int hash = 0;
+                    string password = this.item;
+                    int passwordHash;
+                    if (password != null)
                     {
-                        num3 = text.GetHashCode();
+                        passwordHash = password.GetHashCode();
                     }
                     else
                     {
-                        num3 = 0;
+                        passwordHash = 0;
                     }
-                    num = -1640531527 + (num3 + ((num << 6) + (num >> 2)));
-                    return num;
+                    hash = -1640531527 + (passwordHash + ((hash << 6) + (hash >> 2)));
+                    return hash;
                 }
                 return 0;
             }
@@ -270,9 +258,7 @@ namespace Snmp
                     V3Password v3Password = obj as V3Password;
                     if (v3Password != null)
                     {
-                        V3Password v3Password2 = this;
-                        V3Password v3Password3 = v3Password;
-                        return string.Equals(v3Password2.item, v3Password3.item);
+                        return string.Equals(this.item, v3Password.item);
                     }
                     else
                     {
@@ -291,9 +277,7 @@ namespace Snmp
                 {
                     if (obj != null)
                     {
-                        V3Password v3Password = this;
-                        V3Password v3Password2 = obj;
-                        return string.Equals(v3Password.item, v3Password2.item);
+                        return string.Equals(this.item, obj.item);
                     }
                     else
                     {
@@ -372,16 +356,13 @@ namespace Snmp
 
             public int CompareTo(V3EncryptionKey obj)
             {
-                V3EncryptionKey v3EncryptionKey = this;
-                if (v3EncryptionKey != null)
+                if (this != null)
                 {
                     if (obj != null)
                     {
-                        V3EncryptionKey v3EncryptionKey2 = this;
-                        V3EncryptionKey v3EncryptionKey3 = obj;
                         // Ordinal and null-first, matching V3Password, so keys sort the same way
                         // regardless of culture.
-                        return string.CompareOrdinal(v3EncryptionKey2.item, v3EncryptionKey3.item);
+                        return string.CompareOrdinal(this.item, obj.item);
                     }
                     else
                     {
@@ -410,21 +391,18 @@ namespace Snmp
                 // InvalidCastException, and comp is ignored.
                 if ((v3EncryptionKey = (V3EncryptionKey)obj) != null)
                 {
-                    V3EncryptionKey v3EncryptionKey2 = this;
-                    if (v3EncryptionKey2 != null)
+                    if (this != null)
                     {
-                        if ((V3EncryptionKey)obj != null)
+                        if (v3EncryptionKey != null)
                         {
-                            V3EncryptionKey v3EncryptionKey3 = this;
-                            V3EncryptionKey v3EncryptionKey4 = v3EncryptionKey;
-                            return string.CompareOrdinal(v3EncryptionKey3.item, v3EncryptionKey4.item);
+                            return string.CompareOrdinal(this.item, v3EncryptionKey.item);
                         }
                         else
                         {
                             return 1;
                         }
                     }
-                    else if ((V3EncryptionKey)obj != null)
+                    else if (v3EncryptionKey != null)
                     {
                         return -1;
                     }
@@ -443,20 +421,19 @@ namespace Snmp
             {
                 if (this != null)
                 {
-                    int num = 0;
-                    V3EncryptionKey v3EncryptionKey = this;
-                    string text = v3EncryptionKey.item;
-                    int num3;
-                    if (text != null)
+                    int hash = 0;
+                    string key = this.item;
+                    int keyHash;
+                    if (key != null)
                     {
-                        num3 = text.GetHashCode();
+                        keyHash = key.GetHashCode();
                     }
                     else
                     {
-                        num3 = 0;
+                        keyHash = 0;
                     }
-                    num = -1640531527 + (num3 + ((num << 6) + (num >> 2)));
-                    return num;
+                    hash = -1640531527 + (keyHash + ((hash << 6) + (hash >> 2)));
+                    return hash;
                 }
                 return 0;
             }
@@ -473,9 +450,7 @@ namespace Snmp
                     V3EncryptionKey v3EncryptionKey = obj as V3EncryptionKey;
                     if (v3EncryptionKey != null)
                     {
-                        V3EncryptionKey v3EncryptionKey2 = this;
-                        V3EncryptionKey v3EncryptionKey3 = v3EncryptionKey;
-                        return string.Equals(v3EncryptionKey2.item, v3EncryptionKey3.item);
+                        return string.Equals(this.item, v3EncryptionKey.item);
                     }
                     else
                     {
@@ -494,9 +469,7 @@ namespace Snmp
                 {
                     if (obj != null)
                     {
-                        V3EncryptionKey v3EncryptionKey = this;
-                        V3EncryptionKey v3EncryptionKey2 = obj;
-                        return string.Equals(v3EncryptionKey.item, v3EncryptionKey2.item);
+                        return string.Equals(this.item, obj.item);
                     }
                     else
                     {
@@ -583,32 +556,29 @@ namespace Snmp
             /// </summary>
             public V3AgentEngineData(OctetString engineId, int engineBoots, int engineTime, int engineSize)
             {
-                int num = engineBoots;
-                int num2 = engineTime;
-                int num3 = engineSize;
                 this.engineIdValue = engineId;
-                this.engineBootsValue = num;
-                this.engineTimeValue = num2;
-                this.engineSizeValue = num3;
+                this.engineBootsValue = engineBoots;
+                this.engineTimeValue = engineTime;
+                this.engineSizeValue = engineSize;
             }
 
             public int GetHashCode(IEqualityComparer comp)
             {
                 if (this != null)
                 {
-                    int num = 0;
+                    int hash = 0;
                     // Fields are folded in reverse declaration order: size first, engine id last.
                     // Each step adds the running value shifted left 6 and right 2. Reordering
                     // these lines changes every hash value but not equality. Example: with size
-                    // 10, the first step takes num from 0 to 10 - 1640531527 = -1640531517.
-                    num = -1640531527 + (this.engineSizeValue + ((num << 6) + (num >> 2)));
-                    num = -1640531527 + (this.engineTimeValue + ((num << 6) + (num >> 2)));
-                    num = -1640531527 + (this.engineBootsValue + ((num << 6) + (num >> 2)));
+                    // 10, the first step takes hash from 0 to 10 - 1640531527 = -1640531517.
+                    hash = -1640531527 + (this.engineSizeValue + ((hash << 6) + (hash >> 2)));
+                    hash = -1640531527 + (this.engineTimeValue + ((hash << 6) + (hash >> 2)));
+                    hash = -1640531527 + (this.engineBootsValue + ((hash << 6) + (hash >> 2)));
                     // The engine id's hash comes from the supplied comparer, so a comparer with
                     // different OctetString rules changes the hash of an otherwise identical
                     // value.
-                    num = -1640531527 + (LanguagePrimitives.HashCompare.GenericHashWithComparerIntrinsic<OctetString>(comp, this.engineIdValue) + ((num << 6) + (num >> 2)));
-                    return num;
+                    hash = -1640531527 + (LanguagePrimitives.HashCompare.GenericHashWithComparerIntrinsic<OctetString>(comp, this.engineIdValue) + ((hash << 6) + (hash >> 2)));
+                    return hash;
                 }
                 return 0;
             }
@@ -768,13 +738,12 @@ namespace Snmp
                 [DebuggerNonUserCode]
                 get
                 {
-                    Request self = this;
                     int result;
                     // Any value that is neither V3Request nor V2Request reports tag 0, the V1
                     // case.
-                    if (!(self is Request.V3Request))
+                    if (!(this is Request.V3Request))
                     {
-                        if (!(self is Request.V2Request))
+                        if (!(this is Request.V2Request))
                         {
                             result = 0;
                         }
@@ -802,7 +771,7 @@ namespace Snmp
             {
                 if (this != null)
                 {
-                    int num = 0;
+                    int hash = 0;
                     int tag = this.Tag;
                     int result;
                     // The case tag seeds the mix, so equal payloads in different cases hash apart.
@@ -812,26 +781,26 @@ namespace Snmp
                     if (tag == 0)
                     {
                         Request.V1Request v1Request = (Request.V1Request)this;
-                        num = 0;
+                        hash = 0;
                         // The payload hash is taken with the same comparer that Equals(object,
                         // comp) passes on. A null payload throws here.
-                        num = -1640531527 + (v1Request.item.GetHashCode(comp) + ((num << 6) + (num >> 2)));
-                        result = num;
+                        hash = -1640531527 + (v1Request.item.GetHashCode(comp) + ((hash << 6) + (hash >> 2)));
+                        result = hash;
                     }
                     else if (tag == 1)
                     {
                         Request.V2Request v2Request = (Request.V2Request)this;
-                        num = 1;
-                        num = -1640531527 + (v2Request.item.GetHashCode(comp) + ((num << 6) + (num >> 2)));
-                        result = num;
+                        hash = 1;
+                        hash = -1640531527 + (v2Request.item.GetHashCode(comp) + ((hash << 6) + (hash >> 2)));
+                        result = hash;
                     }
                     else
                     {
                         // Every tag other than 0 or 1 lands here, so the cast assumes the V3 case.
                         Request.V3Request v3Request = (Request.V3Request)this;
-                        num = 2;
-                        num = -1640531527 + (v3Request.item.GetHashCode(comp) + ((num << 6) + (num >> 2)));
-                        result = num;
+                        hash = 2;
+                        hash = -1640531527 + (v3Request.item.GetHashCode(comp) + ((hash << 6) + (hash >> 2)));
+                        result = hash;
                     }
                     return result;
                 }
@@ -856,40 +825,33 @@ namespace Snmp
                         // Tags are worked out inline the same way as Tag: V3 is 2, V2 is 1,
                         // anything else is 0. Values of different cases are never equal, and the
                         // casts below rely on both sides having the same tag.
-                        int num = (this is Request.V3Request) ? 2 : ((this is Request.V2Request) ? 1 : 0);
-                        int num2 = (request is Request.V3Request) ? 2 : ((request is Request.V2Request) ? 1 : 0);
-                        if (num == num2)
+                        int thisTag = (this is Request.V3Request) ? 2 : ((this is Request.V2Request) ? 1 : 0);
+                        int otherTag = (request is Request.V3Request) ? 2 : ((request is Request.V2Request) ? 1 : 0);
+                        if (thisTag == otherTag)
                         {
-                            Request self = this;
                             bool result;
-                            if (!(self is Request.V1Request))
+                            if (!(this is Request.V1Request))
                             {
-                                if (!(self is Request.V2Request))
+                                if (!(this is Request.V2Request))
                                 {
                                     Request.V3Request v3Request = (Request.V3Request)this;
                                     Request.V3Request v3Request2 = (Request.V3Request)request;
-                                    V3RequestData item = v3Request.item;
-                                    V3RequestData item2 = v3Request2.item;
                                     // The payload comparison receives the caller's comparer,
                                     // keeping it consistent with GetHashCode(comp).
-                                    result = item.Equals(item2, comp);
+                                    result = v3Request.item.Equals(v3Request2.item, comp);
                                 }
                                 else
                                 {
                                     Request.V2Request v2Request = (Request.V2Request)this;
                                     Request.V2Request v2Request2 = (Request.V2Request)request;
-                                    V2RequestData item = v2Request.item;
-                                    V2RequestData item2 = v2Request2.item;
-                                    result = item.Equals(item2, comp);
+                                    result = v2Request.item.Equals(v2Request2.item, comp);
                                 }
                             }
                             else
                             {
                                 Request.V1Request v1Request = (Request.V1Request)this;
                                 Request.V1Request v1Request2 = (Request.V1Request)request;
-                                V1RequestData item = v1Request.item;
-                                V1RequestData item2 = v1Request2.item;
-                                result = item.Equals(item2, comp);
+                                result = v1Request.item.Equals(v1Request2.item, comp);
                             }
                             return result;
                         }
@@ -906,15 +868,14 @@ namespace Snmp
                 {
                     if (obj != null)
                     {
-                        int num = (this is Request.V3Request) ? 2 : ((this is Request.V2Request) ? 1 : 0);
-                        int num2 = (obj is Request.V3Request) ? 2 : ((obj is Request.V2Request) ? 1 : 0);
-                        if (num == num2)
+                        int thisTag = (this is Request.V3Request) ? 2 : ((this is Request.V2Request) ? 1 : 0);
+                        int otherTag = (obj is Request.V3Request) ? 2 : ((obj is Request.V2Request) ? 1 : 0);
+                        if (thisTag == otherTag)
                         {
-                            Request self = this;
                             bool result;
-                            if (!(self is Request.V1Request))
+                            if (!(this is Request.V1Request))
                             {
-                                if (!(self is Request.V2Request))
+                                if (!(this is Request.V2Request))
                                 {
                                     Request.V3Request v3Request = (Request.V3Request)this;
                                     Request.V3Request v3Request2 = (Request.V3Request)obj;
