@@ -32,39 +32,33 @@ namespace Snmp
                 case 0:
                 default:
                     {
-                        SnmpValue item = opAndBaseValue_1;
                         // Ordering goes through F# structural comparison of SnmpValue, so a Float
                         // and a String are compared by union case order before their contents.
-                        return LanguagePrimitives.HashCompare.GenericGreaterThanIntrinsic<SnmpValue>(value, item);
+                        return LanguagePrimitives.HashCompare.GenericGreaterThanIntrinsic<SnmpValue>(value, opAndBaseValue_1);
                     }
                 case 1:
                     {
-                        SnmpValue item = opAndBaseValue_1;
-                        return LanguagePrimitives.HashCompare.GenericLessThanIntrinsic<SnmpValue>(value, item);
+                        return LanguagePrimitives.HashCompare.GenericLessThanIntrinsic<SnmpValue>(value, opAndBaseValue_1);
                     }
                 case 2:
                     {
-                        SnmpValue item = opAndBaseValue_1;
                         // Equality uses the structural comparer, so a Float and a String never
                         // match even when their printed forms agree.
                         IEqualityComparer comp = LanguagePrimitives.GenericEqualityComparer;
-                        return value.Equals(item, comp);
+                        return value.Equals(opAndBaseValue_1, comp);
                     }
                 case 3:
                     {
-                        SnmpValue item = opAndBaseValue_1;
                         IEqualityComparer comp = LanguagePrimitives.GenericEqualityComparer;
-                        return !value.Equals(item, comp);
+                        return !value.Equals(opAndBaseValue_1, comp);
                     }
                 case 4:
                     {
-                        SnmpValue item = opAndBaseValue_1;
-                        return LanguagePrimitives.HashCompare.GenericGreaterOrEqualIntrinsic<SnmpValue>(value, item);
+                        return LanguagePrimitives.HashCompare.GenericGreaterOrEqualIntrinsic<SnmpValue>(value, opAndBaseValue_1);
                     }
                 case 5:
                     {
-                        SnmpValue item = opAndBaseValue_1;
-                        return LanguagePrimitives.HashCompare.GenericLessOrEqualIntrinsic<SnmpValue>(value, item);
+                        return LanguagePrimitives.HashCompare.GenericLessOrEqualIntrinsic<SnmpValue>(value, opAndBaseValue_1);
                     }
                 // The text operators accept any mix of Float and String, turning floats into text
                 // with the current culture's ToString; with the base 1.5 and reading 1.55 this
@@ -81,21 +75,21 @@ namespace Snmp
                             if (actual is SnmpValue.Float)
                             {
                                 SnmpValue.Float actualFloat = (SnmpValue.Float)actual;
-                                double item = actualFloat.item;
-                                double item2 = baseFloat.item;
+                                double reading = actualFloat.item;
+                                double baseNumber = baseFloat.item;
                                 // Float text is compared after ToString, so the base 10 passes for
                                 // the reading 100 but also for 10.5, and a reading of 1E+20 does
                                 // not start with "100".
-                                return item.ToString().StartsWith(item2.ToString());
+                                return reading.ToString().StartsWith(baseNumber.ToString());
                             }
                             else
                             {
                                 // A reading that is not a Float is cast to String; with a null
                                 // reading the type check fails and this cast throws.
                                 SnmpValue.String actualString = (SnmpValue.String)actual;
-                                string item = actualString.item;
-                                double item2 = baseFloat.item;
-                                return item.StartsWith(item2.ToString());
+                                string reading = actualString.item;
+                                double baseNumber = baseFloat.item;
+                                return reading.StartsWith(baseNumber.ToString());
                             }
                         }
                         else
@@ -104,16 +98,16 @@ namespace Snmp
                             if (actual is SnmpValue.String)
                             {
                                 SnmpValue.String actualString = (SnmpValue.String)actual;
-                                string item = actualString.item;
-                                string item2 = baseString.item;
-                                return item.StartsWith(item2);
+                                string reading = actualString.item;
+                                string baseText = baseString.item;
+                                return reading.StartsWith(baseText);
                             }
                             else
                             {
                                 SnmpValue.Float actualFloat = (SnmpValue.Float)actual;
-                                double item = actualFloat.item;
-                                string item2 = baseString.item;
-                                return item.ToString().StartsWith(item2);
+                                double reading = actualFloat.item;
+                                string baseText = baseString.item;
+                                return reading.ToString().StartsWith(baseText);
                             }
                         }
                     }
@@ -129,18 +123,18 @@ namespace Snmp
                             if (actual is SnmpValue.Float)
                             {
                                 SnmpValue.Float actualFloat = (SnmpValue.Float)actual;
-                                double item = actualFloat.item;
-                                double item2 = baseFloat.item;
+                                double reading = actualFloat.item;
+                                double baseNumber = baseFloat.item;
                                 // The base 5 passes for the reading 15 and also for 2.5, because
                                 // only the trailing characters are compared.
-                                return item.ToString().EndsWith(item2.ToString());
+                                return reading.ToString().EndsWith(baseNumber.ToString());
                             }
                             else
                             {
                                 SnmpValue.String actualString = (SnmpValue.String)actual;
-                                string item = actualString.item;
-                                double item2 = baseFloat.item;
-                                return item.EndsWith(item2.ToString());
+                                string reading = actualString.item;
+                                double baseNumber = baseFloat.item;
+                                return reading.EndsWith(baseNumber.ToString());
                             }
                         }
                         else
@@ -149,16 +143,16 @@ namespace Snmp
                             if (actual is SnmpValue.String)
                             {
                                 SnmpValue.String actualString = (SnmpValue.String)actual;
-                                string item = actualString.item;
-                                string item2 = baseString.item;
-                                return item.EndsWith(item2);
+                                string reading = actualString.item;
+                                string baseText = baseString.item;
+                                return reading.EndsWith(baseText);
                             }
                             else
                             {
                                 SnmpValue.Float actualFloat = (SnmpValue.Float)actual;
-                                double item = actualFloat.item;
-                                string item2 = baseString.item;
-                                return item.ToString().EndsWith(item2);
+                                double reading = actualFloat.item;
+                                string baseText = baseString.item;
+                                return reading.ToString().EndsWith(baseText);
                             }
                         }
                     }
@@ -174,16 +168,16 @@ namespace Snmp
                             if (actual is SnmpValue.Float)
                             {
                                 SnmpValue.Float actualFloat = (SnmpValue.Float)actual;
-                                double item = actualFloat.item;
-                                double item2 = baseFloat.item;
-                                return item.ToString().Contains(item2.ToString());
+                                double reading = actualFloat.item;
+                                double baseNumber = baseFloat.item;
+                                return reading.ToString().Contains(baseNumber.ToString());
                             }
                             else
                             {
                                 SnmpValue.String actualString = (SnmpValue.String)actual;
-                                string item = actualString.item;
-                                double item2 = baseFloat.item;
-                                return item.Contains(item2.ToString());
+                                string reading = actualString.item;
+                                double baseNumber = baseFloat.item;
+                                return reading.Contains(baseNumber.ToString());
                             }
                         }
                         else
@@ -192,16 +186,16 @@ namespace Snmp
                             if (actual is SnmpValue.String)
                             {
                                 SnmpValue.String actualString = (SnmpValue.String)actual;
-                                string item = actualString.item;
-                                string item2 = baseString.item;
-                                return item.Contains(item2);
+                                string reading = actualString.item;
+                                string baseText = baseString.item;
+                                return reading.Contains(baseText);
                             }
                             else
                             {
                                 SnmpValue.Float actualFloat = (SnmpValue.Float)actual;
-                                double item = actualFloat.item;
-                                string item2 = baseString.item;
-                                return item.ToString().Contains(item2);
+                                double reading = actualFloat.item;
+                                string baseText = baseString.item;
+                                return reading.ToString().Contains(baseText);
                             }
                         }
                     }
@@ -262,7 +256,7 @@ namespace Snmp
             {
                 // A null FSharpOption is the F# None, so callers must check for null and not for
                 // an empty value.
-                return (FSharpOption<Tuple<Op, SnmpValue>>)null;
+                return null;
             }
         }
 
@@ -316,9 +310,9 @@ namespace Snmp
                                 IComparer comp = LanguagePrimitives.GenericComparer;
                                 // The rule decides the order first, and the boolean with false
                                 // before true only breaks ties.
-                                int num = self.item1.CompareTo(other.item1, comp);
-                                if (num < 0) return num;
-                                if (num > 0) return num;
+                                int comparison = self.item1.CompareTo(other.item1, comp);
+                                if (comparison < 0) return comparison;
+                                if (comparison > 0) return comparison;
                                 return self.item2.CompareTo(other.item2);
                             }
                             else
@@ -326,9 +320,9 @@ namespace Snmp
                                 var self = (EvaluatedError)this;
                                 var other = (EvaluatedError)obj;
                                 IComparer comp = LanguagePrimitives.GenericComparer;
-                                int num = self.item1.CompareTo(other.item1, comp);
-                                if (num < 0) return num;
-                                if (num > 0) return num;
+                                int comparison = self.item1.CompareTo(other.item1, comp);
+                                if (comparison < 0) return comparison;
+                                if (comparison > 0) return comparison;
                                 // Ordinal comparison makes message order independent of culture.
                                 return string.CompareOrdinal(self.item2, other.item2);
                             }
@@ -382,18 +376,18 @@ namespace Snmp
                             {
                                 var self = (EvaluatedOK)this;
                                 var other = (EvaluatedOK)that;
-                                int num = self.item1.CompareTo(other.item1, comp);
-                                if (num < 0) return num;
-                                if (num > 0) return num;
+                                int comparison = self.item1.CompareTo(other.item1, comp);
+                                if (comparison < 0) return comparison;
+                                if (comparison > 0) return comparison;
                                 return self.item2.CompareTo(other.item2);
                             }
                             else
                             {
                                 var self = (EvaluatedError)this;
                                 var other = (EvaluatedError)that;
-                                int num = self.item1.CompareTo(other.item1, comp);
-                                if (num < 0) return num;
-                                if (num > 0) return num;
+                                int comparison = self.item1.CompareTo(other.item1, comp);
+                                if (comparison < 0) return comparison;
+                                if (comparison > 0) return comparison;
                                 return string.CompareOrdinal(self.item2, other.item2);
                             }
                         }
@@ -426,25 +420,25 @@ namespace Snmp
                 {
                     // The hash is seeded with the case tag so an OK and an Error with equal parts
                     // still tend to hash apart.
-                    int mix = 0;
+                    int hash = 0;
                     if (this is EvaluatedOK)
                     {
                         var self = (EvaluatedOK)this;
-                        mix = 0;
+                        hash = 0;
                         // Fields are mixed last to first with the golden-ratio constant and
                         // shifts; wrapping arithmetic is intended, which is why this is unchecked.
-                        mix = unchecked(-1640531527 + ((self.item2 ? 1 : 0) + ((mix << 6) + (mix >> 2))));
-                        mix = unchecked(-1640531527 + (self.item1.GetHashCode(comp) + ((mix << 6) + (mix >> 2))));
-                        return mix;
+                        hash = unchecked(-1640531527 + ((self.item2 ? 1 : 0) + ((hash << 6) + (hash >> 2))));
+                        hash = unchecked(-1640531527 + (self.item1.GetHashCode(comp) + ((hash << 6) + (hash >> 2))));
+                        return hash;
                     }
                     else
                     {
                         var self = (EvaluatedError)this;
-                        mix = 1;
+                        hash = 1;
                         // A null message adds 0 and does not throw.
-                        mix = unchecked(-1640531527 + (((self.item2 != null) ? self.item2.GetHashCode() : 0) + ((mix << 6) + (mix >> 2))));
-                        mix = unchecked(-1640531527 + (self.item1.GetHashCode(comp) + ((mix << 6) + (mix >> 2))));
-                        return mix;
+                        hash = unchecked(-1640531527 + (((self.item2 != null) ? self.item2.GetHashCode() : 0) + ((hash << 6) + (hash >> 2))));
+                        hash = unchecked(-1640531527 + (self.item1.GetHashCode(comp) + ((hash << 6) + (hash >> 2))));
+                        return hash;
                     }
                 }
                 else
@@ -592,8 +586,7 @@ namespace Snmp
             {
                 if (this is EvaluationResult.EvaluatedOK)
                 {
-                    bool item = ((EvaluationResult.EvaluatedOK)this).item2;
-                    success = item;
+                    success = ((EvaluationResult.EvaluatedOK)this).item2;
                     return true;
                 }
                 else
@@ -610,8 +603,7 @@ namespace Snmp
             {
                 if (this is EvaluationResult.EvaluatedError)
                 {
-                    string item = ((EvaluationResult.EvaluatedError)this).item2;
-                    failure = item;
+                    failure = ((EvaluationResult.EvaluatedError)this).item2;
                     return true;
                 }
                 else

@@ -46,17 +46,17 @@ namespace Snmp
       {
         if(obj != null)
         {
-          int num;
+          int comparison;
           // Rules sort by alert condition first with ordinal (culture-independent) comparison, and
           // the description only breaks ties.
-          num = string.CompareOrdinal(this.AlertIfText, obj.AlertIfText);
-          if(num < 0)
+          comparison = string.CompareOrdinal(this.AlertIfText, obj.AlertIfText);
+          if(comparison < 0)
           {
-            return num;
+            return comparison;
           }
-          else if(num > 0)
+          else if(comparison > 0)
           {
-            return num;
+            return comparison;
           }
           else
           {
@@ -92,23 +92,23 @@ namespace Snmp
     public int CompareTo(object obj, IComparer comp)
     {
       // A non-Rule argument throws InvalidCastException here; the comparer argument is not used.
-      Rule that = (Rule) obj;
+      Rule other = (Rule) obj;
       if(this != null)
       {
-        if((Rule) obj != null)
+        if(other != null)
         {
-          int num = string.CompareOrdinal(this.AlertIfText, that.AlertIfText);
-          if(num < 0)
+          int comparison = string.CompareOrdinal(this.AlertIfText, other.AlertIfText);
+          if(comparison < 0)
           {
-            return num;
+            return comparison;
           }
-          else if(num > 0)
+          else if(comparison > 0)
           {
-            return num;
+            return comparison;
           }
           else
           {
-            return string.CompareOrdinal(this.DescriptionText, that.DescriptionText);
+            return string.CompareOrdinal(this.DescriptionText, other.DescriptionText);
           }
         }
         else
@@ -118,7 +118,7 @@ namespace Snmp
       }
       else
       {
-        if((Rule) obj != null)
+        if(other != null)
         {
           return -1;
         }
@@ -133,36 +133,34 @@ namespace Snmp
     {
       if(this != null)
       {
-        int num = 0;
-        // Each step adds this fixed constant so that fields hashing to zero still change the
-        // result, and shifting the running value both ways spreads its bits.
-        int num2 = -1640531527;
+        int hash = 0;
+        // Each step adds the fixed constant -1640531527 so that fields hashing to zero still change
+        // the result, and shifting the running value both ways spreads its bits.
         string descriptionText = this.DescriptionText;
-        int num3;
+        int descriptionHash;
         if(descriptionText != null)
         {
-          num3 = descriptionText.GetHashCode();
+          descriptionHash = descriptionText.GetHashCode();
         }
         else
         {
-          num3 = 0;
+          descriptionHash = 0;
         }
         // The hash folds in the description first and the alert condition second, so swapping the
         // two texts between rules usually yields a different hash.
-        num = num2 + (num3 + ((num << 6) + (num >> 2)));
-        int num4 = -1640531527;
+        hash = -1640531527 + (descriptionHash + ((hash << 6) + (hash >> 2)));
         string alertIfText = this.AlertIfText;
-        int num5;
+        int alertIfHash;
         if(alertIfText != null)
         {
-          num5 = alertIfText.GetHashCode();
+          alertIfHash = alertIfText.GetHashCode();
         }
         else
         {
-          num5 = 0;
+          alertIfHash = 0;
         }
-        num = num4 + (num5 + ((num << 6) + (num >> 2)));
-        return num;
+        hash = -1640531527 + (alertIfHash + ((hash << 6) + (hash >> 2)));
+        return hash;
       }
       else
       {
@@ -181,14 +179,14 @@ namespace Snmp
     {
       if(this != null)
       {
-        Rule that = obj as Rule;
-        if(that != null)
+        Rule other = obj as Rule;
+        if(other != null)
         {
           // Both texts must match exactly, case-sensitive and ordinal, and this must agree with
           // GetHashCode so rules work as set and dictionary keys.
-          if(string.Equals(this.AlertIfText, that.AlertIfText))
+          if(string.Equals(this.AlertIfText, other.AlertIfText))
           {
-            return string.Equals(this.DescriptionText, that.DescriptionText);
+            return string.Equals(this.DescriptionText, other.DescriptionText);
           }
           else
           {
@@ -235,10 +233,10 @@ namespace Snmp
     public sealed override bool Equals(object obj)
     {
       // Any object that is not a Rule, including null, is never equal.
-      Rule that = obj as Rule;
-      if(that != null)
+      Rule other = obj as Rule;
+      if(other != null)
       {
-        return this.Equals(that);
+        return this.Equals(other);
       }
       else
       {
