@@ -85,7 +85,8 @@ namespace Snmp
                             else
                             {
                                 // A reading that is not a Float is cast to String; with a null
-                                // reading the type check fails and this cast throws.
+                                // reading the type check fails, the cast lets null through, and
+                                // reading its item throws.
                                 SnmpValue.String actualString = (SnmpValue.String)actual;
                                 string reading = actualString.item;
                                 double baseNumber = baseFloat.item;
