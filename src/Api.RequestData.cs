@@ -63,12 +63,12 @@ namespace Snmp
         Api.MonitorData monitorData = (Api.MonitorData) obj;
         if (this != null)
         {
-          if ((Api.MonitorData) obj != null)
+          if (obj != null)
             return Api.CompareMonitorDataOrdinal(this, monitorData, null);
           else
             return 1;
         }
-        else if ((Api.MonitorData) obj != null)
+        else if (obj != null)
           return -1;
         else
           return 0;
@@ -89,25 +89,21 @@ namespace Snmp
           // is arithmetic, so a negative h stays negative. Example: starting from h = 0 with
           // ruleEnabled true gives h = -1640531527 + 1 = -1640531526.
           h = -1640531527 + ((this.ruleEnabledValue ? 1 : 0) + ((h << 6) + (h >> 2)));
-          int num1 = -1640531527;
-          string str1 = this.ruleDescValue;
+          string ruleDesc = this.ruleDescValue;
           // A null string contributes 0, which matches Equals treating two nulls as equal.
-          int num2 = str1 != null ? ((object) str1).GetHashCode() : 0;
-          h = num1 + (num2 + ((h << 6) + (h >> 2)));
-          int num3 = -1640531527;
-          string str2 = this.ruleAlertValue;
-          int num4 = str2 != null ? ((object) str2).GetHashCode() : 0;
-          h = num3 + (num4 + ((h << 6) + (h >> 2)));
-          int num5 = -1640531527;
-          string str3 = this.oidDescriptionValue;
-          int num6 = str3 != null ? ((object) str3).GetHashCode() : 0;
-          h = num5 + (num6 + ((h << 6) + (h >> 2)));
-          int num7 = -1640531527;
-          string str4 = this.oidValue;
-          int num8 = str4 != null ? ((object) str4).GetHashCode() : 0;
+          int ruleDescHash = ruleDesc != null ? ruleDesc.GetHashCode() : 0;
+          h = -1640531527 + (ruleDescHash + ((h << 6) + (h >> 2)));
+          string ruleAlert = this.ruleAlertValue;
+          int ruleAlertHash = ruleAlert != null ? ruleAlert.GetHashCode() : 0;
+          h = -1640531527 + (ruleAlertHash + ((h << 6) + (h >> 2)));
+          string oidDescription = this.oidDescriptionValue;
+          int oidDescriptionHash = oidDescription != null ? oidDescription.GetHashCode() : 0;
+          h = -1640531527 + (oidDescriptionHash + ((h << 6) + (h >> 2)));
+          string oid = this.oidValue;
+          int oidHash = oid != null ? oid.GetHashCode() : 0;
           // Fields are folded in reverse declaration order, so oid enters last and unshifted.
           // Changing this order changes every hash value but not which instances collide as equal.
-          h = num7 + (num8 + ((h << 6) + (h >> 2)));
+          h = -1640531527 + (oidHash + ((h << 6) + (h >> 2)));
           return h;
         }
         else
@@ -275,22 +271,21 @@ namespace Snmp
         {
           if (obj != null)
           {
-            int num1;
             // Ordering is lexicographic over idInfo, then monitorData, then community. The result
             // is 0 only when all three compare equal.
-            int num2 = (num1 = this.IdInfoValue.CompareTo((object) obj.IdInfoValue, LanguagePrimitives.GenericComparer));
-            if (num2 < 0)
-              return num2;
-            else if (num1 > 0)
-              return num1;
+            int idInfoComparison = this.IdInfoValue.CompareTo(obj.IdInfoValue, LanguagePrimitives.GenericComparer);
+            if (idInfoComparison < 0)
+              return idInfoComparison;
+            else if (idInfoComparison > 0)
+              return idInfoComparison;
             // F# generic comparison puts None before any Some. So when idInfo is equal, a request
             // without monitor data sorts before one with it, and community breaks any remaining
             // tie.
-            int num3 = LanguagePrimitives.HashCompare.GenericComparisonWithComparerIntrinsic<FSharpOption<Api.MonitorData>>(LanguagePrimitives.GenericComparer, this.MonitorDataValue, obj.MonitorDataValue);
-            if (num3 < 0)
-              return num3;
-            else if (num3 > 0)
-              return num3;
+            int monitorDataComparison = LanguagePrimitives.HashCompare.GenericComparisonWithComparerIntrinsic<FSharpOption<Api.MonitorData>>(LanguagePrimitives.GenericComparer, this.MonitorDataValue, obj.MonitorDataValue);
+            if (monitorDataComparison < 0)
+              return monitorDataComparison;
+            else if (monitorDataComparison > 0)
+              return monitorDataComparison;
             else
               return LanguagePrimitives.HashCompare.GenericComparisonWithComparerIntrinsic<FSharpOption<string>>(LanguagePrimitives.GenericComparer, this.CommunityValue, obj.CommunityValue);
           }
@@ -318,25 +313,25 @@ namespace Snmp
         Api.V1RequestData v1RequestData = (Api.V1RequestData) obj;
         if (this != null)
         {
-          if ((Api.V1RequestData) obj != null)
+          if (obj != null)
           {
-            int num1 = this.IdInfoValue.CompareTo((object) v1RequestData.IdInfoValue, comp);
-            if (num1 < 0)
-              return num1;
-            if (num1 > 0)
-              return num1;
-            int num2 = LanguagePrimitives.HashCompare.GenericComparisonWithComparerIntrinsic<FSharpOption<Api.MonitorData>>(comp, this.MonitorDataValue, v1RequestData.MonitorDataValue);
-            if (num2 < 0)
-              return num2;
-            if (num2 > 0)
-              return num2;
+            int idInfoComparison = this.IdInfoValue.CompareTo(v1RequestData.IdInfoValue, comp);
+            if (idInfoComparison < 0)
+              return idInfoComparison;
+            if (idInfoComparison > 0)
+              return idInfoComparison;
+            int monitorDataComparison = LanguagePrimitives.HashCompare.GenericComparisonWithComparerIntrinsic<FSharpOption<Api.MonitorData>>(comp, this.MonitorDataValue, v1RequestData.MonitorDataValue);
+            if (monitorDataComparison < 0)
+              return monitorDataComparison;
+            if (monitorDataComparison > 0)
+              return monitorDataComparison;
             else
               return LanguagePrimitives.HashCompare.GenericComparisonWithComparerIntrinsic<FSharpOption<string>>(comp, this.CommunityValue, v1RequestData.CommunityValue);
           }
           else
             return 1;
         }
-        else if ((Api.V1RequestData) obj != null)
+        else if (obj != null)
           return -1;
         else
           return 0;
@@ -376,7 +371,7 @@ namespace Snmp
           Api.V1RequestData v1RequestData = obj as Api.V1RequestData;
           if (v1RequestData != null)
           {
-            if (this.IdInfoValue.Equals((object) v1RequestData.IdInfoValue, comp))
+            if (this.IdInfoValue.Equals(v1RequestData.IdInfoValue, comp))
             {
               if (LanguagePrimitives.HashCompare.GenericEqualityWithComparerIntrinsic<FSharpOption<Api.MonitorData>>(comp, this.MonitorDataValue, v1RequestData.MonitorDataValue))
                 return LanguagePrimitives.HashCompare.GenericEqualityWithComparerIntrinsic<FSharpOption<string>>(comp, this.CommunityValue, v1RequestData.CommunityValue);
@@ -487,17 +482,16 @@ namespace Snmp
         {
           if (obj != null)
           {
-            int num1;
-            int num2 = (num1 = this.IdInfoValue.CompareTo((object) obj.IdInfoValue, LanguagePrimitives.GenericComparer));
-            if (num2 < 0)
-              return num2;
-            else if (num1 > 0)
-              return num1;
-            int num3 = LanguagePrimitives.HashCompare.GenericComparisonWithComparerIntrinsic<FSharpOption<Api.MonitorData>>(LanguagePrimitives.GenericComparer, this.MonitorDataValue, obj.MonitorDataValue);
-            if (num3 < 0)
-              return num3;
-            else if (num3 > 0)
-              return num3;
+            int idInfoComparison = this.IdInfoValue.CompareTo(obj.IdInfoValue, LanguagePrimitives.GenericComparer);
+            if (idInfoComparison < 0)
+              return idInfoComparison;
+            else if (idInfoComparison > 0)
+              return idInfoComparison;
+            int monitorDataComparison = LanguagePrimitives.HashCompare.GenericComparisonWithComparerIntrinsic<FSharpOption<Api.MonitorData>>(LanguagePrimitives.GenericComparer, this.MonitorDataValue, obj.MonitorDataValue);
+            if (monitorDataComparison < 0)
+              return monitorDataComparison;
+            else if (monitorDataComparison > 0)
+              return monitorDataComparison;
             else
               return LanguagePrimitives.HashCompare.GenericComparisonWithComparerIntrinsic<FSharpOption<string>>(LanguagePrimitives.GenericComparer, this.CommunityValue, obj.CommunityValue);
           }
@@ -521,25 +515,25 @@ namespace Snmp
         Api.V2RequestData v2RequestData = (Api.V2RequestData) obj;
         if (this != null)
         {
-          if ((Api.V2RequestData) obj != null)
+          if (obj != null)
           {
-            int num1 = this.IdInfoValue.CompareTo((object) v2RequestData.IdInfoValue, comp);
-            if (num1 < 0)
-              return num1;
-            if (num1 > 0)
-              return num1;
-            int num2 = LanguagePrimitives.HashCompare.GenericComparisonWithComparerIntrinsic<FSharpOption<Api.MonitorData>>(comp, this.MonitorDataValue, v2RequestData.MonitorDataValue);
-            if (num2 < 0)
-              return num2;
-            if (num2 > 0)
-              return num2;
+            int idInfoComparison = this.IdInfoValue.CompareTo(v2RequestData.IdInfoValue, comp);
+            if (idInfoComparison < 0)
+              return idInfoComparison;
+            if (idInfoComparison > 0)
+              return idInfoComparison;
+            int monitorDataComparison = LanguagePrimitives.HashCompare.GenericComparisonWithComparerIntrinsic<FSharpOption<Api.MonitorData>>(comp, this.MonitorDataValue, v2RequestData.MonitorDataValue);
+            if (monitorDataComparison < 0)
+              return monitorDataComparison;
+            if (monitorDataComparison > 0)
+              return monitorDataComparison;
             else
               return LanguagePrimitives.HashCompare.GenericComparisonWithComparerIntrinsic<FSharpOption<string>>(comp, this.CommunityValue, v2RequestData.CommunityValue);
           }
           else
             return 1;
         }
-        else if ((Api.V2RequestData) obj != null)
+        else if (obj != null)
           return -1;
         else
           return 0;
@@ -573,7 +567,7 @@ namespace Snmp
           Api.V2RequestData v2RequestData = obj as Api.V2RequestData;
           if (v2RequestData != null)
           {
-            if (this.IdInfoValue.Equals((object) v2RequestData.IdInfoValue, comp))
+            if (this.IdInfoValue.Equals(v2RequestData.IdInfoValue, comp))
             {
               if (LanguagePrimitives.HashCompare.GenericEqualityWithComparerIntrinsic<FSharpOption<Api.MonitorData>>(comp, this.MonitorDataValue, v2RequestData.MonitorDataValue))
                 return LanguagePrimitives.HashCompare.GenericEqualityWithComparerIntrinsic<FSharpOption<string>>(comp, this.CommunityValue, v2RequestData.CommunityValue);
@@ -739,7 +733,7 @@ namespace Snmp
           Api.V3RequestData v3RequestData = obj as Api.V3RequestData;
           if (v3RequestData != null)
           {
-            if (this.IdInfoValue.Equals((object) v3RequestData.IdInfoValue, comp))
+            if (this.IdInfoValue.Equals(v3RequestData.IdInfoValue, comp))
             {
               if (LanguagePrimitives.HashCompare.GenericEqualityWithComparerIntrinsic<FSharpOption<Api.MonitorData>>(comp, this.MonitorDataValue, v3RequestData.MonitorDataValue))
               {
@@ -747,7 +741,7 @@ namespace Snmp
                 {
                   // Security is checked before agentEngine, so two requests that differ in both
                   // fail on security first.
-                  if (this.SecurityValue.Equals((object) v3RequestData.SecurityValue, comp))
+                  if (this.SecurityValue.Equals(v3RequestData.SecurityValue, comp))
                     return LanguagePrimitives.HashCompare.GenericEqualityWithComparerIntrinsic<FSharpOption<Api.V3AgentEngineData>>(comp, this.AgentEngineValue, v3RequestData.AgentEngineValue);
                   else
                     return false;

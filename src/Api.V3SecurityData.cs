@@ -64,12 +64,12 @@ namespace Snmp
         }
         else
         {
-          int _tag = this._tag;
+          int tag = this._tag;
           int objTag = obj._tag;
           // Cases sort by tag first (Username 0, Authorization 1, Privacy 2, Unknown 3), and only
           // equal tags compare field by field. The result is a raw difference, so Username against
           // Privacy gives 0 - 2 = -2. Callers should test only the sign.
-          return _tag == objTag ? Api.CompareSecurityData(this, obj, null) : _tag - objTag;
+          return tag == objTag ? Api.CompareSecurityData(this, obj, null) : tag - objTag;
         }
       }
 
@@ -85,14 +85,14 @@ namespace Snmp
         // Same cast rule as the one-argument overload: null is allowed, and any other type throws.
         Api.V3SecurityData v3SecurityData = (Api.V3SecurityData) obj;
         if (this == null)
-          return (Api.V3SecurityData) obj == null ? 0 : -1;
-        if ((Api.V3SecurityData) obj == null)
+          return obj == null ? 0 : -1;
+        if (obj == null)
           return 1;
-        int _tag = this._tag;
+        int tag = this._tag;
         int objTag = v3SecurityData._tag;
         // The supplied comparer is passed on only when the tags match. Ordering across cases never
         // depends on it.
-        return _tag == objTag ? Api.CompareSecurityDataWith(comp, this, v3SecurityData, null) : _tag - objTag;
+        return tag == objTag ? Api.CompareSecurityDataWith(comp, this, v3SecurityData, null) : tag - objTag;
       }
 
       public int GetHashCode(IEqualityComparer comp)
@@ -121,8 +121,8 @@ namespace Snmp
       public bool Equals(Api.V3SecurityData obj)
       {
         if (this != null)
-          return (Api.V3SecurityData) obj != null && this._tag == obj._tag && Api.SecurityDataEquals(this, obj, null);
-        return (Api.V3SecurityData) obj == null;
+          return obj != null && this._tag == obj._tag && Api.SecurityDataEquals(this, obj, null);
+        return obj == null;
       }
 
       public sealed override bool Equals(object obj)
@@ -562,7 +562,7 @@ namespace Snmp
       {
         // Ordinal comparison ignores culture. "Zed" sorts before "abc" because 'Z' (90) is less
         // than 'a' (97). A null item sorts before any string.
-        return this == null ? (obj == null ? 0 : -1) : (obj == null ? 1 : string.CompareOrdinal(this.item, ((Api.V3Username) obj).item));
+        return this == null ? (obj == null ? 0 : -1) : (obj == null ? 1 : string.CompareOrdinal(this.item, obj.item));
       }
 
       public int CompareTo(object obj)
@@ -576,8 +576,8 @@ namespace Snmp
         // sorts first.
         Api.V3Username v3Username = (Api.V3Username) obj;
         if (this == null)
-          return (Api.V3Username) obj == null ? 0 : -1;
-        return (Api.V3Username) obj == null ? 1 : string.CompareOrdinal(this.item, v3Username.item);
+          return obj == null ? 0 : -1;
+        return obj == null ? 1 : string.CompareOrdinal(this.item, v3Username.item);
       }
 
       [DebuggerNonUserCode]
