@@ -246,7 +246,7 @@ this.createsTicketValue = createsTicket; this.severityValue = severity;
 /// </summary>
 public int CompareTo(IdInfo obj) {
 if ((object)obj == null) {return 1;} else {
-var c0 = this.idValue.CompareTo(obj.idValue);
+var c0 = this.idValue.CompareTo((obj).idValue);
 if (c0 < 0) {return c0;} else {if (c0 > 0) {return c0;} else {return Api.CompareIdInfo(this,obj,null);}}}
 }
 public int CompareTo(object obj) {
@@ -270,10 +270,10 @@ return this.GetHashCode(LanguagePrimitives.GenericEqualityComparer);
 /// </summary>
 public bool Equals(object obj, System.Collections.IEqualityComparer comp) {
 var i = obj as IdInfo; if (i != null){
-if (this.idValue == i.idValue) {
-if (this.groupIdValue == i.groupIdValue) {
-if (this.deviceIdValue == i.deviceIdValue) {
-if (string.Equals(this.groupNameValue,i.groupNameValue)) {
+if (this.idValue == (i).idValue) {
+if (this.groupIdValue == (i).groupIdValue) {
+if (this.deviceIdValue == (i).deviceIdValue) {
+if (string.Equals(this.groupNameValue,(i).groupNameValue)) {
 return Api.IdInfoEqualsWith(this,i,comp,null);
 } else {return false;}
 } else {return false;}
@@ -286,9 +286,9 @@ return Api.IdInfoEqualsWith(this,i,comp,null);
 /// </summary>
 public bool Equals(IdInfo obj) {
 if (obj != null) {
-if (this.idValue == obj.idValue) {
-if (this.groupIdValue == obj.groupIdValue) {
-if (this.deviceIdValue == obj.deviceIdValue) {
+if (this.idValue == (obj).idValue) {
+if (this.groupIdValue == (obj).groupIdValue) {
+if (this.deviceIdValue == (obj).deviceIdValue) {
 return Api.IdInfoEquals(this,obj,null);
 } else {return false;}
 } else {return false;}
